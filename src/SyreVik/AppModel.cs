@@ -2,6 +2,15 @@ using uniffi.zenlerio_ffi;
 
 namespace SyreVik;
 
+/// <summary>Where the app is: starting, restoring a session, signed out or signed in.</summary>
+internal enum AppState
+{
+    Launching,
+    Loading,
+    SignedOut,
+    SignedIn,
+}
+
 /// <summary>The app-level model shared by every view.</summary>
 internal sealed class AppModel
 {
@@ -58,7 +67,7 @@ internal sealed class AppModel
             // Any ZenlerioException from restoring, attaching the lock or loading preferences drops
             // the saved session, so a bad session is never retried on the next launch.
             Client = await ZenlerioFfiMethods.RestoreClient(session, SessionStore.StorePath, SessionStore.DatabasePassphrase());
-            await Lock.Attach(Client, restored: true);
+            await Lock.Attach(Client, lockNow: true);
             await LoadPrefs();
             Move(AppState.SignedIn);
         }
@@ -102,7 +111,7 @@ internal sealed class AppModel
         // steps still leaves a session to resume.
         SessionStore.SaveSession(session);
         Client = client;
-        await Lock.Attach(client, restored: false);
+        await Lock.Attach(client, lockNow: false);
         await LoadPrefs();
         Move(AppState.SignedIn);
     }
@@ -128,7 +137,7 @@ internal sealed class AppModel
         }
         SessionStore.SaveSession(session);
         Client = client;
-        await Lock.Attach(client, restored: false);
+        await Lock.Attach(client, lockNow: false);
         await LoadPrefs();
         Move(AppState.SignedIn);
     }

@@ -8,6 +8,14 @@ internal enum ThemeChoice
     Dark,
 }
 
+/// <summary>The UI language; stored in settings.json by value, and its order is the combo's.</summary>
+internal enum LanguageChoice
+{
+    Auto,
+    Czech,
+    English,
+}
+
 /// <summary>
 /// The Windows app's own settings. Kept on the computer, because they control how the window
 /// behaves on it; the shared Zenlerio preferences live with the account instead.

@@ -10,6 +10,17 @@ using Windows.UI.ViewManagement;
 
 namespace SyreVik;
 
+/// <summary>The ring around an avatar: none, online, typing, away, offline or plain.</summary>
+public enum AvatarAura
+{
+    None,
+    Online,
+    Typing,
+    Away,
+    Offline,
+    Sober,
+}
+
 /// <summary>
 /// A conversation avatar: the photo, or a gradient with initials, ringed by its
 /// state (online, typing, away) and carrying an optional unread dot. A state

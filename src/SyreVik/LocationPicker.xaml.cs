@@ -74,7 +74,7 @@ public sealed partial class LocationPicker : UserControl
 
         try
         {
-            await Map.Start(17.3, 49.4, 6, editing: true);
+            await Map.Start(17.3, 49.4, 6, interactive: true);
             await Map.Ready;
         }
         catch (Exception e) when (e is InvalidOperationException or System.Runtime.InteropServices.COMException

@@ -39,7 +39,7 @@ internal static class MapDialog
         var shown = Dialogs.ShowQueued(dialog);
         try
         {
-            await map.Start(point.Longitude, point.Latitude, 15, fit: true);
+            await map.Start(point.Longitude, point.Latitude, 15, interactive: true);
             await map.Ready;
             map.Marker("point", point.Longitude, point.Latitude, "pin", "");
             // The accuracy circle is drawn only above 30 m, where it is worth showing; a missing

@@ -316,7 +316,7 @@ public sealed partial class RoomInfoPanel : UserControl
 		if (note.Length > 0)
 			text.Children.Add(new TextBlock { Text = note, FontSize = 12, Foreground = Muted, TextWrapping = TextWrapping.Wrap });
 		grid.Children.Add(text);
-		Grid.SetColumn(control, 1);
+		Grid.SetColumn((FrameworkElement)control, 1);
 		grid.Children.Add(control);
 		return grid;
 	}

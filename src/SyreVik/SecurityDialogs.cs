@@ -10,6 +10,15 @@ using uniffi.zenlerio_ffi;
 
 namespace SyreVik;
 
+/// <summary>How the recovery dialog ended.</summary>
+internal enum RecoveryChoice
+{
+    Cancelled,
+    Done,
+    WithDevice,
+    Reset,
+}
+
 /// <summary>
 /// Dialogy pro bezpečnost účtu: vytvoření zálohy, obnova, změna hesla,
 /// zrušení identity a správa zařízení. Zobrazují se z bezpečnostního

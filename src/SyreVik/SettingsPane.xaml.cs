@@ -656,7 +656,7 @@ public sealed partial class SettingsPane : UserControl
         // extra and either the action or the click is null, no button is shown.
         if (extra is not null)
         {
-            Grid.SetColumn(extra, 1);
+            Grid.SetColumn((FrameworkElement)extra, 1);
             grid.Children.Add(extra);
         }
         else if (action is not null && click is not null)

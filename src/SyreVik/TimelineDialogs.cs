@@ -6,6 +6,7 @@ using Microsoft.UI.Xaml.Media;
 using uniffi.zenlerio_ffi;
 using Windows.Storage;
 using Windows.System;
+using DispatcherQueue = Microsoft.UI.Dispatching.DispatcherQueue;
 using Windows.UI.Core;
 
 namespace SyreVik;
@@ -796,7 +797,7 @@ internal static class TimelineDialogs
             .HasFlag(CoreVirtualKeyStates.Down);
 
     /// <summary>Applies one diff to a local list.</summary>
-    private static void Apply(List<TimelineItem> items, TimelineChange change)
+    internal static void Apply(List<TimelineItem> items, TimelineChange change)
     {
         switch (change)
         {

@@ -180,7 +180,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -207,7 +207,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -235,7 +235,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -265,7 +265,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -293,7 +293,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -324,7 +324,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_i8(
                     future,
                     ref status
@@ -355,7 +355,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_i8(
                     future,
                     ref status
@@ -385,7 +385,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_i8(
                     future,
                     ref status
@@ -417,7 +417,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -446,7 +446,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -474,7 +474,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -504,7 +504,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -533,7 +533,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -561,7 +561,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -588,7 +588,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -617,7 +617,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -649,7 +649,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -678,7 +678,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -709,7 +709,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_i8(
                     future,
                     ref status
@@ -751,7 +751,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -783,7 +783,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u32(
                     future,
                     ref status
@@ -814,7 +814,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -857,7 +857,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -887,7 +887,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -927,7 +927,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -954,7 +954,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -983,7 +983,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1014,7 +1014,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1047,7 +1047,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1076,7 +1076,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1103,7 +1103,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1132,7 +1132,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1159,7 +1159,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1190,7 +1190,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1221,7 +1221,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1305,7 +1305,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1335,7 +1335,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1391,7 +1391,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1422,7 +1422,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1451,7 +1451,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1480,7 +1480,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1510,7 +1510,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1538,7 +1538,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1568,7 +1568,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1598,7 +1598,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1629,7 +1629,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1663,7 +1663,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1694,7 +1694,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1720,7 +1720,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1748,7 +1748,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1778,7 +1778,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -1805,7 +1805,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1835,7 +1835,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1866,7 +1866,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1896,7 +1896,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1927,7 +1927,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -1957,7 +1957,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -1986,7 +1986,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2015,7 +2015,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2047,7 +2047,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2077,7 +2077,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2108,7 +2108,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2136,7 +2136,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2164,7 +2164,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2192,7 +2192,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2222,7 +2222,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2252,7 +2252,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2280,7 +2280,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2308,7 +2308,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2336,7 +2336,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2364,7 +2364,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2392,7 +2392,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2420,7 +2420,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2450,7 +2450,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2480,7 +2480,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2508,7 +2508,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2538,7 +2538,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2564,7 +2564,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2591,7 +2591,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2618,7 +2618,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2646,7 +2646,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_u64(
                     future,
                     ref status
@@ -2675,7 +2675,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2703,7 +2703,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2730,7 +2730,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2759,7 +2759,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2801,7 +2801,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2830,7 +2830,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2861,7 +2861,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2892,7 +2892,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2919,7 +2919,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -2947,7 +2947,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_rust_buffer(
                     future,
                     ref status
@@ -2975,7 +2975,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status
@@ -3003,7 +3003,7 @@ internal class ZenlerioClient : IZenlerioClient, IDisposable {
                     callback,
                     continuation
                 ),
-            (future, ref UniffiRustCallStatus status) =>
+            (future, ref status) =>
                 _UniFFILib.ffi_zenlerio_ffi_rust_future_complete_void(
                     future,
                     ref status

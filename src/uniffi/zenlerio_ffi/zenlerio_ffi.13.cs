@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 
-using UniFFI;
 
 namespace uniffi.zenlerio_ffi {
     /// <summary>
