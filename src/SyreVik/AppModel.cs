@@ -62,6 +62,7 @@ internal sealed class AppModel
             Move(AppState.SignedOut);
             return;
         }
+        Move(AppState.Loading);
         try
         {
             // Any ZenlerioException from restoring, attaching the lock or loading preferences drops
