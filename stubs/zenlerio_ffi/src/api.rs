@@ -6,44 +6,20 @@ use crate::core::*;
 use crate::ffi::*;
 use crate::wire::{encode, Reader, Writer};
 
-fn string_value(s: String) -> Value {
+pub fn string_value(s: String) -> Value {
     Value::Buf(RustBuffer::from_vec(s.into_bytes()))
 }
 
-fn buf(f: impl FnOnce(&mut Writer)) -> Value {
+pub fn buf(f: impl FnOnce(&mut Writer)) -> Value {
     Value::Buf(encode(f))
 }
 
-fn strings(b: RustBuffer) -> Vec<String> {
+pub fn strings(b: RustBuffer) -> Vec<String> {
     reader(b).seq(|r| r.string())
 }
 
-fn bytes(b: RustBuffer) -> Vec<u8> {
+pub fn bytes(b: RustBuffer) -> Vec<u8> {
     reader(b).bytes()
-}
-
-/// Defines an async export: the work runs at once and its result waits in a future.
-macro_rules! async_export {
-    ($name:ident ( $($arg:ident : $ty:ty),* ) $body:block) => {
-        #[no_mangle]
-        pub extern "C" fn $name($($arg: $ty),*) -> u64 {
-            future(move || $body)
-        }
-    };
-}
-
-/// Defines an async client method: `s` is the state, `c` the client and `me` its account.
-macro_rules! client_method {
-    ($name:ident ( $($arg:ident : $ty:ty),* ) |$s:ident, $c:ident, $me:ident| $body:block) => {
-        async_export!($name(ptr: u64 $(, $arg: $ty)*) {
-            with(|$s| {
-                let $c = $s.client(ptr)?;
-                #[allow(unused_variables)]
-                let $me = $s.me($c)?;
-                $body
-            })
-        });
-    };
 }
 
 // -- top-level functions ------------------------------------------------------------------------
@@ -140,10 +116,11 @@ async_export!(uniffi_zenlerio_ffi_fn_func_restore_client(session: RustBuffer, da
             if lines.len() < 5 || lines[..4].join("\n") != session {
                 return err(INVALID_SESSION, "the session is not known to the server");
             }
-            s.users.insert(user.to_string(), new_user(user, None, lines[4]));
-            s.user_mut(user)?.tokens.insert(token.to_string());
+            let mut account = User::new(user, None, lines[4]);
+            account.devices.push(Device { id: device.to_string(), name: None, token: token.to_string(), last_seen: now_ms(), verified: false });
+            s.users.insert(user.to_string(), account);
         }
-        if !s.user(user)?.tokens.contains(token) {
+        if !s.user(user)?.devices.iter().any(|d| d.token == token) {
             return err(INVALID_SESSION, "the session has ended");
         }
         let handle = new_client(s, store.clone(), server.to_string());
@@ -156,27 +133,7 @@ async_export!(uniffi_zenlerio_ffi_fn_func_restore_client(session: RustBuffer, da
     })
 });
 
-fn new_user(id: &str, password: Option<String>, display_name: &str) -> User {
-    User {
-        id: id.to_string(), password, display_name: display_name.to_string(), avatar: None, prefs: Prefs::default(),
-        blocked: Vec::new(), tokens: Default::default(), status: None, last_active: now_ms(), lock: AppLock::default(),
-    }
-}
-
 // -- objects --------------------------------------------------------------------------------------
-
-macro_rules! object_lifetime {
-    ($clone:ident, $free:ident) => {
-        #[no_mangle]
-        pub extern "C" fn $clone(handle: u64, status: &mut RustCallStatus) -> u64 {
-            call(status, || with(|s| Ok(s.clone_handle(handle))))
-        }
-        #[no_mangle]
-        pub extern "C" fn $free(handle: u64, status: &mut RustCallStatus) {
-            call(status, || with(|s| { s.handles.remove(&handle); Ok(()) }))
-        }
-    };
-}
 
 object_lifetime!(uniffi_zenlerio_ffi_fn_clone_pockyclient, uniffi_zenlerio_ffi_fn_free_pockyclient);
 object_lifetime!(uniffi_zenlerio_ffi_fn_clone_roomtimeline, uniffi_zenlerio_ffi_fn_free_roomtimeline);
@@ -203,9 +160,10 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_method_taskhandle_is_finished(ptr: u64,
 // -- accounts ---------------------------------------------------------------------------------------
 
 /// Signs the client in and returns the session to save, as export_session gives it.
-fn sign_in(s: &mut State, client: u64, user: &str) -> Res<String> {
+fn sign_in(s: &mut State, client: u64, user: &str, device_name: &str) -> Res<String> {
     let token = format!("{:x}{:x}", next_id(), now_ms());
-    s.user_mut(user)?.tokens.insert(token.clone());
+    let device = s.clients[&client].device.clone();
+    s.user_mut(user)?.devices.push(Device { id: device, name: Some(device_name.to_string()), token: token.clone(), last_seen: now_ms(), verified: false });
     let c = s.clients.get_mut(&client).unwrap();
     c.user = Some(user.to_string());
     c.token = Some(token.clone());
@@ -217,7 +175,7 @@ fn sign_in(s: &mut State, client: u64, user: &str) -> Res<String> {
 }
 
 /// "@alice:host" or plain "alice", which means that name on the client's server.
-fn user_id(name: &str, server: &str) -> String {
+pub fn user_id(name: &str, server: &str) -> String {
     let name = name.trim();
     if name.starts_with('@') && name.contains(':') {
         name.to_lowercase()
@@ -227,7 +185,7 @@ fn user_id(name: &str, server: &str) -> String {
 }
 
 async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_login(ptr: u64, username: RustBuffer, password: RustBuffer, device: RustBuffer) {
-    let (username, password, _device) = (text(username), text(password), text(device));
+    let (username, password, device) = (text(username), text(password), text(device));
     with(|s| {
         let client = s.client(ptr)?;
         let id = user_id(&username, &s.server_of(client));
@@ -235,12 +193,12 @@ async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_login(ptr: u64, username
             Some(user) if user.password.as_deref() == Some(password.as_str()) => {}
             _ => return err(INVALID_CREDENTIALS, "wrong user name or password"),
         }
-        Ok(string_value(sign_in(s, client, &id)?))
+        Ok(string_value(sign_in(s, client, &id, &device)?))
     })
 });
 
 async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_register(ptr: u64, username: RustBuffer, password: RustBuffer, invite: RustBuffer, device: RustBuffer) {
-    let (username, password, invite, _device) = (text(username), text(password), text(invite), text(device));
+    let (username, password, invite, device) = (text(username), text(password), text(invite), text(device));
     with(|s| {
         let client = s.client(ptr)?;
         if invite.trim().is_empty() {
@@ -254,8 +212,8 @@ async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_register(ptr: u64, usern
         if s.users.contains_key(&id) {
             return err(USERNAME_TAKEN, format!("{local} is taken"));
         }
-        s.users.insert(id.clone(), new_user(&id, Some(password), &local));
-        Ok(string_value(sign_in(s, client, &id)?))
+        s.users.insert(id.clone(), User::new(&id, Some(password), &local));
+        Ok(string_value(sign_in(s, client, &id, &device)?))
     })
 });
 
@@ -265,7 +223,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_logout() |s, c, me| {
     client.user = None;
     client.sync = 1;
     if let Some(token) = token {
-        s.user_mut(&me)?.tokens.remove(&token);
+        s.user_mut(&me)?.devices.retain(|d| d.token != token);
     }
     Ok(Value::Void)
 });
@@ -406,7 +364,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_observe_rooms(listener:
     Ok(Value::U64(s.add_task(Listener { iface: Iface::RoomList, handle: listener }, Watch::Rooms { client: c })))
 });
 
-fn observe_sync(ptr: u64, listener: u64, iface: Iface, watch: impl FnOnce(u64) -> Watch, status: &mut RustCallStatus) -> u64 {
+pub fn observe_sync(ptr: u64, listener: u64, iface: Iface, watch: impl FnOnce(u64) -> Watch, status: &mut RustCallStatus) -> u64 {
     call(status, || with(|s| {
         let client = s.client(ptr)?;
         s.me(client)?;
@@ -740,7 +698,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_report_message(room: Ru
 
 // -- timelines -------------------------------------------------------------------------------------------
 
-fn open_timeline(s: &mut State, client: u64, me: &str, room: &str, view: View) -> Res<Value> {
+pub fn open_timeline(s: &mut State, client: u64, me: &str, room: &str, view: View) -> Res<Value> {
     s.joined_room(me, room)?;
     let id = next_id();
     s.timelines.insert(id, Timeline { client, room: room.to_string(), view, window: PAGE });
@@ -790,8 +748,8 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_method_roomtimeline_observe(ptr: u64, l
 }
 
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_paginate_backwards() |s, t, room, me| {
-    let view = s.timelines[&t].view;
-    let total = s.room(&room)?.events.iter().filter(|e| view == View::Room || e.content.is_media()).count();
+    let view = s.timelines[&t].view.clone();
+    let total = s.room(&room)?.events.iter().filter(|e| view.shows(e)).count();
     let timeline = s.timelines.get_mut(&t).unwrap();
     timeline.window = (timeline.window + PAGE).min(total.max(PAGE));
     Ok(Value::bool(timeline.window >= total))
@@ -806,10 +764,18 @@ fn mentions(s: &State, room: &str, body: &str) -> Vec<String> {
     }).map(|m| m.user.clone()).collect()
 }
 
+/// Text sent into a post's comments answers the post.
+fn thread(s: &State, t: u64) -> Option<String> {
+    match &s.timelines[&t].view {
+        View::Comments(post) => Some(post.clone()),
+        _ => None,
+    }
+}
+
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_send_text(body: RustBuffer) |s, t, room, me| {
     let body = text(body);
     let mentioned = mentions(s, &room, &body);
-    s.post(&room, &me, Content::Text { body }, None, mentioned)?;
+    s.post(&room, &me, Content::Text { body }, thread(s, t), mentioned)?;
     Ok(Value::Void)
 });
 
@@ -820,7 +786,7 @@ timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_send_text_mentioning
     }
     let mut mentioned = mentions(s, &room, &body);
     if !mentioned.contains(&user) { mentioned.push(user); }
-    s.post(&room, &me, Content::Text { body }, None, mentioned)?;
+    s.post(&room, &me, Content::Text { body }, thread(s, t), mentioned)?;
     Ok(Value::Void)
 });
 
@@ -849,10 +815,10 @@ fn own_event<'a>(s: &'a mut State, room: &str, me: &str, key: &str) -> Res<&'a m
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_edit(key: RustBuffer, body: RustBuffer) |s, t, room, me| {
     let (key, body) = (text(key), text(body));
     let e = own_event(s, &room, &me, &key)?;
-    if e.sender != me || !matches!(e.content, Content::Text { .. } | Content::Emote { .. }) {
+    if e.sender != me || !matches!(e.content, Content::Text { .. }) {
         return err(OTHER, "only your own text messages can be edited");
     }
-    e.content = match &e.content { Content::Emote { .. } => Content::Emote { body }, _ => Content::Text { body } };
+    e.content = Content::Text { body };
     e.edited = true;
     Ok(Value::Void)
 });

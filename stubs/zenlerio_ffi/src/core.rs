@@ -14,12 +14,15 @@ pub const SERVER_NOT_FOUND: i32 = 4;
 pub const NETWORK: i32 = 6;
 pub const NOT_LOGGED_IN: i32 = 7;
 pub const INVALID_SESSION: i32 = 8;
+pub const INVALID_RECOVERY_KEY: i32 = 9;
+pub const WEAK_PASSPHRASE: i32 = 10;
 pub const WEAK_PASSWORD: i32 = 11;
 pub const USERNAME_TAKEN: i32 = 12;
 pub const INVALID_INVITE_CODE: i32 = 13;
 pub const INVALID_PIN: i32 = 15;
 pub const INVALID_NAME: i32 = 16;
 pub const FILE_TOO_LARGE: i32 = 17;
+pub const LIVE_LOCATION_ENDED: i32 = 18;
 pub const OTHER: i32 = 19;
 
 /// The largest upload the stand-in's server accepts.
@@ -68,16 +71,93 @@ pub struct User {
     pub avatar: Option<String>,
     pub prefs: Prefs,
     pub blocked: Vec<String>,
-    pub tokens: HashSet<String>,
+    pub devices: Vec<Device>,
     pub status: Option<(String, Option<u64>)>,
     pub last_active: u64,
     pub lock: AppLock,
+    /// The recovery key, once recovery is set up; setting it up creates the identity.
+    pub recovery_key: Option<String>,
+    pub has_identity: bool,
+    /// How often the identity was reset; others trust the identity they verified.
+    pub identity_resets: u32,
+    pub trusted: HashMap<String, u32>,
+    pub acknowledged: HashMap<String, u32>,
+    pub feed_rooms: Vec<String>,
+    pub pushers: Vec<String>,
+}
+
+/// A signed-in session of an account.
+pub struct Device {
+    pub id: String,
+    pub name: Option<String>,
+    pub token: String,
+    pub last_seen: u64,
+    pub verified: bool,
+}
+
+impl User {
+    pub fn new(id: &str, password: Option<String>, display_name: &str) -> User {
+        User {
+            id: id.to_string(), password, display_name: display_name.to_string(), avatar: None, prefs: Prefs::default(),
+            blocked: Vec::new(), devices: Vec::new(), status: None, last_active: now_ms(), lock: AppLock::default(),
+            recovery_key: None, has_identity: false, identity_resets: 0, trusted: HashMap::new(),
+            acknowledged: HashMap::new(), feed_rooms: Vec::new(), pushers: Vec::new(),
+        }
+    }
+    pub fn device(&self, id: &str) -> Option<&Device> {
+        self.devices.iter().find(|d| d.id == id)
+    }
+}
+
+/// Someone sharing their live location in a room.
+pub struct LiveShare {
+    pub user: String,
+    pub room: String,
+    pub ends: u64,
+    pub location: Option<(f64, f64, Option<f64>)>,
+    pub updated: Option<u64>,
+}
+
+/// A verification between one client and the clients it asked.
+pub struct Flow {
+    pub from: u64,
+    pub from_user: String,
+    pub to_user: String,
+    pub targets: Vec<u64>,
+    pub accepted_by: Option<u64>,
+    pub confirmed: Vec<u64>,
+    /// Who ended it and why, when it ended without both sides confirming.
+    pub cancelled: Option<(u64, String)>,
+}
+
+impl Flow {
+    pub fn is_self(&self) -> bool {
+        self.from_user == self.to_user
+    }
+    /// The step a side sees now (VerificationStep tags).
+    pub fn step(&self, side: u64) -> i32 {
+        if self.cancelled.is_some() {
+            8
+        } else if let Some(other) = self.accepted_by {
+            let both = self.confirmed.contains(&self.from) && self.confirmed.contains(&other);
+            if both { 7 } else if self.confirmed.contains(&side) { 6 } else { 5 }
+        } else if side == self.from {
+            1
+        } else {
+            2
+        }
+    }
+}
+
+pub struct Feed {
+    pub client: u64,
+    pub rooms: Vec<String>,
+    pub window: usize,
 }
 
 #[derive(Clone)]
 pub enum Content {
     Text { body: String },
-    Emote { body: String },
     Image { caption: Option<String>, source: String, name: String, size: u64 },
     Video { caption: Option<String>, source: String, thumbnail: Option<String>, width: u32, height: u32, duration: u64, size: u64, mime: String },
     Audio { source: String, caption: String, duration: u64, waveform: Vec<u16>, voice: bool },
@@ -173,11 +253,22 @@ pub struct Client {
     pub sync: i32,
 }
 
-/// Which events a timeline object shows.
-#[derive(Clone, Copy, PartialEq, Eq)]
+/// Which events a timeline object shows: the room, its photos and videos, or the comments on one post.
+#[derive(Clone, PartialEq, Eq)]
 pub enum View {
     Room,
     Media,
+    Comments(String),
+}
+
+impl View {
+    pub fn shows(&self, e: &Event) -> bool {
+        match self {
+            View::Room => true,
+            View::Media => e.content.is_media(),
+            View::Comments(post) => e.reply_to.as_deref() == Some(post.as_str()),
+        }
+    }
 }
 
 pub struct Timeline {
@@ -194,6 +285,12 @@ pub enum Watch {
     Timeline { timeline: u64, sent: Option<Vec<(String, Vec<u8>)>> },
     Typing { client: u64 },
     OwnStatus { client: u64 },
+    Encryption { client: u64 },
+    VerificationRequests { client: u64, told: HashSet<u64> },
+    Verification { flow: u64, side: u64 },
+    LiveLocations { client: u64 },
+    Feed { feed: u64 },
+    IdentityChanges { client: u64, room: String },
 }
 
 pub struct Task {
@@ -209,6 +306,8 @@ pub enum Obj {
     Client(u64),
     Timeline(u64),
     Task(u64),
+    Feed(u64),
+    Verification(u64, u64),
 }
 
 #[derive(Default)]
@@ -220,6 +319,11 @@ pub struct State {
     pub timelines: HashMap<u64, Timeline>,
     pub tasks: HashMap<u64, Task>,
     pub handles: HashMap<u64, Obj>,
+    pub live: Vec<LiveShare>,
+    pub flows: HashMap<u64, Flow>,
+    pub feeds: HashMap<u64, Feed>,
+    /// The security phrase each account set with its recovery key.
+    pub recovery_phrases: HashMap<String, String>,
     /// Listener handles to free once the lock is released.
     pub released: Vec<Listener>,
 }
@@ -395,8 +499,20 @@ impl State {
                 (task.listener, self.payload(&task.watch))
             };
             let Some(update) = update else { continue };
+            if let Payload::Requests(flows) = &update {
+                for flow in flows {
+                    let side = match &self.tasks[&id].watch { Watch::VerificationRequests { client, .. } => *client, _ => continue };
+                    let handle = self.handle(Obj::Verification(*flow, side));
+                    if let Watch::VerificationRequests { told, .. } = &mut self.tasks.get_mut(&id).unwrap().watch {
+                        told.insert(*flow);
+                    }
+                    calls.push((listener, vec![Arg::U64(handle)]));
+                }
+                continue;
+            }
             let task = self.tasks.get_mut(&id).unwrap();
             match update {
+                Payload::Requests(_) => {}
                 Payload::Whole(args, key) => {
                     if task.last.as_ref() != Some(&key) {
                         task.last = Some(key);
@@ -467,6 +583,17 @@ impl State {
                 let t = self.timelines.get(timeline)?;
                 Some(Payload::Items(self.items(t).ok()?))
             }
+            Watch::Encryption { client } => whole(crate::security::encryption_info(self, *client).ok()?),
+            Watch::VerificationRequests { client, told } => {
+                let flows: Vec<u64> = self.flows.iter()
+                    .filter(|(id, f)| f.targets.contains(client) && f.cancelled.is_none() && f.accepted_by.is_none() && !told.contains(id))
+                    .map(|(id, _)| *id).collect();
+                (!flows.is_empty()).then_some(Payload::Requests(flows))
+            }
+            Watch::Verification { flow, side } => whole(crate::security::step(self, *flow, *side)?),
+            Watch::LiveLocations { client } => whole(crate::security::live_people(self, *client).ok()?),
+            Watch::Feed { feed } => whole(crate::feed::posts(self, *feed).ok()?),
+            Watch::IdentityChanges { client, room } => whole(crate::security::identity_changes(self, *client, room).ok()?),
         }
     }
 
@@ -523,9 +650,7 @@ impl State {
     pub fn items(&self, t: &Timeline) -> Res<Vec<(String, Vec<u8>)>> {
         let me = self.me(t.client)?;
         let room = self.room(&t.room)?;
-        let events: Vec<&Event> = room.events.iter()
-            .filter(|e| t.view == View::Room || (e.content.is_media()))
-            .collect();
+        let events: Vec<&Event> = room.events.iter().filter(|e| t.view.shows(e)).collect();
         let start = events.len().saturating_sub(t.window);
         let mut items = Vec::new();
         if start == 0 {
@@ -579,12 +704,17 @@ impl State {
         let readers: Vec<&String> = room.read.iter().filter(|(u, n)| **u != e.sender && **n > position).map(|(u, _)| u).collect();
         w.seq(readers.into_iter(), |w, u| { w.string(u); w.opt_u64(None); });
         w.bool(message);
-        w.bool(own && message && matches!(e.content, Content::Text { .. } | Content::Emote { .. }));
+        w.bool(own && message && matches!(e.content, Content::Text { .. }));
         w.bool(own && message);
     }
 }
 
+fn whole(bytes: Vec<u8>) -> Option<Payload> {
+    Some(Payload::Whole(vec![Arg::Buf(bytes.clone())], bytes))
+}
+
 enum Payload {
+    Requests(Vec<u64>),
     Whole(Vec<Arg>, Vec<u8>),
     Typing(Vec<(String, Vec<u8>)>),
     Items(Vec<(String, Vec<u8>)>),
@@ -593,7 +723,6 @@ enum Payload {
 pub fn write_message_content(w: &mut Writer, c: &Content) {
     match c {
         Content::Text { body } => { w.i32(1); w.string(body); }
-        Content::Emote { body } => { w.i32(2); w.string(body); }
         Content::Image { .. } => w.i32(3),
         Content::Video { .. } => w.i32(4),
         Content::Audio { .. } => w.i32(5),
@@ -606,7 +735,6 @@ pub fn write_message_content(w: &mut Writer, c: &Content) {
 pub fn write_timeline_content(w: &mut Writer, c: &Content) {
     match c {
         Content::Text { body } => { w.i32(1); w.string(body); w.opt_string(None); }
-        Content::Emote { body } => { w.i32(3); w.string(body); w.opt_string(None); }
         Content::Image { caption, source, name, size } => {
             w.i32(4);
             w.opt_string(caption.as_deref());

@@ -130,7 +130,6 @@ pub extern "C" fn ffi_zenlerio_ffi_rustbuffer_reserve(buf: RustBuffer, additiona
 pub enum Value {
     Void,
     I8(i8),
-    U32(u32),
     U64(u64),
     Buf(RustBuffer),
 }
@@ -207,8 +206,7 @@ future_family!(ffi_zenlerio_ffi_rust_future_poll_i8, ffi_zenlerio_ffi_rust_futur
     ffi_zenlerio_ffi_rust_future_free_i8, ffi_zenlerio_ffi_rust_future_complete_i8, i8,
     |v| if let Value::I8(x) = v { x } else { 0 });
 future_family!(ffi_zenlerio_ffi_rust_future_poll_u32, ffi_zenlerio_ffi_rust_future_cancel_u32,
-    ffi_zenlerio_ffi_rust_future_free_u32, ffi_zenlerio_ffi_rust_future_complete_u32, u32,
-    |v| if let Value::U32(x) = v { x } else { 0 });
+    ffi_zenlerio_ffi_rust_future_free_u32, ffi_zenlerio_ffi_rust_future_complete_u32, u32, |_| 0);
 future_family!(ffi_zenlerio_ffi_rust_future_poll_u64, ffi_zenlerio_ffi_rust_future_cancel_u64,
     ffi_zenlerio_ffi_rust_future_free_u64, ffi_zenlerio_ffi_rust_future_complete_u64, u64,
     |v| if let Value::U64(x) = v { x } else { 0 });

@@ -109,9 +109,6 @@ impl Reader {
     pub fn bool(&mut self) -> bool {
         self.u8() != 0
     }
-    pub fn u16(&mut self) -> u16 {
-        u16::from_be_bytes(self.array())
-    }
     pub fn i32(&mut self) -> i32 {
         i32::from_be_bytes(self.array())
     }
