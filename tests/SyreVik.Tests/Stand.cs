@@ -40,12 +40,18 @@ internal sealed class Rooms : RoomListListener
 internal sealed class Items : TimelineListener
 {
     public readonly List<TimelineItem> All = new();
-    public readonly BlockingCollection<TimelineChange[]> Batches = new();
+    /// <summary>Every change received, in order.</summary>
+    public readonly List<TimelineChange> Changes = new();
+    readonly BlockingCollection<TimelineChange[]> batches = new();
 
     public void OnChanges(TimelineChange[] changes)
     {
-        lock (All) foreach (var change in changes) TimelineDialogs.Apply(All, change);
-        Batches.Add(changes);
+        lock (All)
+        {
+            foreach (var change in changes) TimelineDialogs.Apply(All, change);
+            Changes.AddRange(changes);
+        }
+        batches.Add(changes);
     }
 
     public TimelineEvent[] Events()
@@ -59,7 +65,7 @@ internal sealed class Items : TimelineListener
         while (DateTime.UtcNow < until)
         {
             if (Events().FirstOrDefault(test) is { } found) return found;
-            Batches.TryTake(out _, TimeSpan.FromMilliseconds(50));
+            batches.TryTake(out _, TimeSpan.FromMilliseconds(50));
         }
         throw new TimeoutException("the event did not arrive");
     }
