@@ -280,7 +280,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_set_display_name(name: 
     // Every joined room tells of the new name.
     let rooms: Vec<String> = s.rooms.iter().filter(|r| r.joined(&me)).map(|r| r.id.clone()).collect();
     for room in rooms {
-        s.post(&room, &me, Content::Membership { user: me.clone(), name: Some(format!("{old} → {name}")), change: 1 }, None, Vec::new())?;
+        s.post(&room, &me, Content::DisplayName { user: me.clone(), old: Some(old.clone()), new: Some(name.clone()) }, None, Vec::new())?;
     }
     Ok(string_value(name))
 });

@@ -166,6 +166,7 @@ pub enum Content {
     LiveLocation { live: bool, geo_uri: Option<String> },
     Redacted,
     Membership { user: String, name: Option<String>, change: i32 },
+    DisplayName { user: String, old: Option<String>, new: Option<String> },
     RoomName(Option<String>),
     RoomTopic(Option<String>),
     RoomAvatar,
@@ -174,7 +175,7 @@ pub enum Content {
 
 impl Content {
     pub fn is_state(&self) -> bool {
-        matches!(self, Content::Membership { .. } | Content::RoomName(_) | Content::RoomTopic(_) | Content::RoomAvatar | Content::RoomCreated)
+        matches!(self, Content::Membership { .. } | Content::DisplayName { .. } | Content::RoomName(_) | Content::RoomTopic(_) | Content::RoomAvatar | Content::RoomCreated)
     }
     pub fn is_media(&self) -> bool {
         matches!(self, Content::Image { .. } | Content::Video { .. })
@@ -777,6 +778,7 @@ pub fn write_timeline_content(w: &mut Writer, c: &Content) {
         Content::LiveLocation { live, geo_uri } => { w.i32(9); w.bool(*live); w.opt_string(geo_uri.as_deref()); }
         Content::Redacted => w.i32(12),
         Content::Membership { user, name, change } => { w.i32(14); w.i32(1); w.string(user); w.opt_string(name.as_deref()); w.i32(*change); }
+        Content::DisplayName { user, old, new } => { w.i32(14); w.i32(2); w.string(user); w.opt_string(old.as_deref()); w.opt_string(new.as_deref()); }
         Content::RoomName(name) => { w.i32(14); w.i32(4); w.opt_string(name.as_deref()); }
         Content::RoomTopic(topic) => { w.i32(14); w.i32(5); w.opt_string(topic.as_deref()); }
         Content::RoomAvatar => { w.i32(14); w.i32(6); }
