@@ -120,5 +120,6 @@ public class AppTests
         Assert.True(await ZenlerioFfiMethods.VerifyAppUpdate(Update(2, sha, 9), file));
         await File.WriteAllTextAsync(file, "tampered!");
         Assert.False(await ZenlerioFfiMethods.VerifyAppUpdate(Update(2, sha), file));
+        Assert.False(await Updater.Verified(Update(2, sha), file));
     }
 }

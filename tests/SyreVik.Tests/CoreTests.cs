@@ -77,10 +77,7 @@ public class CoreTests
     [Fact]
     public async Task ADirectMessageReachesTheOtherTimelineAndCountsAsUnread()
     {
-        var (alice, _, _) = await Stand.Account("alice");
-        var (bob, bobId, _) = await Stand.Account("bob");
-        var roomId = await alice.OpenDirectChat(bobId);
-        await bob.AcceptInvite(roomId);
+        var (alice, bob, roomId) = await Stand.DirectChat();
         var bobItems = new Items();
         using var timeline = await bob.Timeline(roomId);
         using var watch = timeline.Observe(bobItems);
@@ -103,10 +100,7 @@ public class CoreTests
     [Fact]
     public async Task ReplyEditReactAndRedactFollowTheMessage()
     {
-        var (alice, _, _) = await Stand.Account("alice");
-        var (bob, bobId, _) = await Stand.Account("bob");
-        var roomId = await alice.OpenDirectChat(bobId);
-        await bob.AcceptInvite(roomId);
+        var (alice, bob, roomId) = await Stand.DirectChat();
         using var aliceTimeline = await alice.Timeline(roomId);
         using var bobTimeline = await bob.Timeline(roomId);
         var items = new Items();

@@ -71,10 +71,7 @@ public class SocialTests
     [Fact]
     public async Task ALiveLocationReachesTheOtherMapUntilItStops()
     {
-        var (alice, _, _) = await Stand.Account("alice");
-        var (bob, bobId, _) = await Stand.Account("bob");
-        var roomId = await alice.OpenDirectChat(bobId);
-        await bob.AcceptInvite(roomId);
+        var (alice, bob, roomId) = await Stand.DirectChat();
         var map = new People();
         using var watch = bob.ObserveLiveLocations(map);
         var controller = new LiveLocationController();

@@ -20,6 +20,16 @@ internal static class Stand
         return (client, client.UserId()!, session);
     }
 
+    /// <summary>Two accounts in a direct chat that the second one has accepted.</summary>
+    public static async Task<(ZenlerioClient Alice, ZenlerioClient Bob, string RoomId)> DirectChat()
+    {
+        var (alice, _, _) = await Account("alice");
+        var (bob, bobId, _) = await Account("bob");
+        var roomId = await alice.OpenDirectChat(bobId);
+        await bob.AcceptInvite(roomId);
+        return (alice, bob, roomId);
+    }
+
     /// <summary>Waits up to five seconds for a value that satisfies the test.</summary>
     public static T Wait<T>(BlockingCollection<T> values, Func<T, bool> test)
     {
