@@ -32,7 +32,7 @@ pub fn passphrase_strength(phrase: &str) -> i32 {
     let mut distinct = chars.clone();
     distinct.sort();
     distinct.dedup();
-    if distinct.len() * 2 < chars.len() {
+    if distinct.len() * 3 < chars.len() {
         return 3;
     }
     if (chars.len() as u32) < RECOMMENDED_PASSPHRASE { 4 } else { 5 }
