@@ -36,6 +36,17 @@ public class AppTests
         Assert.Equal("📷 Photo", Format.Preview(new LastMessage("@eva:x", null, false, new MessageContent.Image(), null), direct: true));
     }
 
+    [Fact]
+    public async Task ErrorsFromTheCoreReadAsTheUserShouldSeeThem()
+    {
+        var client = await ZenlerioFfiMethods.CreateClient(Stand.Store(), null, null);
+        var refused = await Assert.ThrowsAsync<ZenlerioException.InvalidCredentials>(() => client.Login(Stand.NewName("nobody"), "x", "tests"));
+        Assert.Equal("Wrong username or password.", AppModel.ErrorText(refused));
+        Assert.Equal("Your session expired. Sign in again.", AppModel.ErrorText(new ZenlerioException.InvalidSession("gone")));
+        Assert.Equal("Something went wrong. Try again. (" + new string('a', 160) + ")",
+            AppModel.ErrorText(new ZenlerioException.Other(new string('a', 300))));
+    }
+
     static Room Room(ulong unread = 0, ulong mentions = 0, bool muted = false, bool invite = false, bool direct = true,
         LastMessage? last = null) =>
         new("!r:x", "Eva", null, last, 1, unread, mentions, false, direct, direct ? "@eva:x" : null, invite, false, muted);
