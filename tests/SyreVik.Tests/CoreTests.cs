@@ -75,6 +75,21 @@ public class CoreTests
     }
 
     [Fact]
+    public async Task ACancelledWatchHearsNothingMore()
+    {
+        var (alice, _, _) = await Stand.Account("alice");
+        var rooms = new Rooms();
+        var watch = await alice.ObserveRooms(rooms);
+        Stand.Wait(rooms.Updates, _ => true);
+        Assert.False(watch.IsFinished());
+
+        watch.Cancel();
+        Assert.True(watch.IsFinished());
+        await alice.CreateGroup("Quiet", []);
+        Assert.False(rooms.Updates.TryTake(out _, TimeSpan.FromMilliseconds(200)));
+    }
+
+    [Fact]
     public async Task ADirectMessageReachesTheOtherTimelineAndCountsAsUnread()
     {
         var (alice, bob, roomId) = await Stand.DirectChat();
