@@ -47,10 +47,7 @@ public sealed class RoomRow : INotifyPropertyChanged
     public bool ShowRead => Room.LastMessage is { IsOwn: true, Delivery: MessageDelivery.Read };
     public string Time => Room.TimestampMs is { } ms ? Format.ListTime(ms) : "";
 
-    public string TypingText => typists.Length == 0 ? ""
-        : Room.IsDirect ? Loc.T("píše…", "typing…")
-        : string.Join(", ", typists.Select(t => t.Name ?? t.UserId)) + (typists.Length == 1
-            ? Loc.T(" píše…", " is typing…") : Loc.T(" píšou…", " are typing…"));
+    public string TypingText => Format.Typing(typists, Room.IsDirect);
 
     /// <summary>A muted chat counts quietly unless someone mentioned this account there.</summary>
     public bool UnreadLoud => Room.UnreadMessages > 0 && (!Room.IsMuted || Room.UnreadMentions > 0);

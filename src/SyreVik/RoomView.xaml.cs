@@ -3,7 +3,6 @@ using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
-using Microsoft.UI.Xaml.Media;
 using uniffi.zenlerio_ffi;
 using Windows.ApplicationModel.DataTransfer;
 using Windows.Storage;
@@ -296,19 +295,8 @@ public sealed partial class RoomView : UserControl
     void OnRowsLoaded(object sender, RoutedEventArgs e)
     {
         if (scroller is not null) return;
-        scroller = Descendant<ScrollViewer>(Rows);
+        scroller = TimelinePane.Descendant<ScrollViewer>(Rows);
         if (scroller is not null) scroller.ViewChanged += OnViewChanged;
-    }
-
-    static T? Descendant<T>(DependencyObject root) where T : DependencyObject
-    {
-        for (int i = 0; i < VisualTreeHelper.GetChildrenCount(root); i++)
-        {
-            var child = VisualTreeHelper.GetChild(root, i);
-            if (child is T found) return found;
-            if (Descendant<T>(child) is { } deeper) return deeper;
-        }
-        return null;
     }
 
     /// <summary>Near the top of the list, older messages are fetched.</summary>
@@ -330,9 +318,7 @@ public sealed partial class RoomView : UserControl
     {
         if (room is not { } r) return;
         var typists = model.Presence.TypingIn(r.Id);
-        TypingLine.Text = typists.Length == 0 ? ""
-            : r.IsDirect ? Loc.T("píše…", "typing…")
-            : string.Join(", ", typists.Select(t => t.Name ?? t.UserId)) + Loc.T(" píše…", " typing…");
+        TypingLine.Text = Format.Typing(typists, r.IsDirect);
         TypingLine.Visibility = typists.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
     }
 

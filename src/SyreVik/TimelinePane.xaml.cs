@@ -272,7 +272,7 @@ public sealed partial class TimelinePane : UserControl
     /// <summary>
     /// Depth-first search that returns the first match in child order, or null if none exists.
     /// </summary>
-    private static T? Descendant<T>(DependencyObject root) where T : DependencyObject
+    internal static T? Descendant<T>(DependencyObject root) where T : DependencyObject
     {
         for (var i = 0; i < Microsoft.UI.Xaml.Media.VisualTreeHelper.GetChildrenCount(root); i++)
         {

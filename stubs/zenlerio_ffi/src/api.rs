@@ -839,14 +839,7 @@ timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_toggle_reaction(key:
     let Some(e) = r.events.iter_mut().find(|e| e.id == key && !e.content.is_state() && !matches!(e.content, Content::Redacted)) else {
         return err(OTHER, "no such message");
     };
-    let entry = match e.reactions.iter_mut().position(|(k, _)| *k == reaction) {
-        Some(i) => &mut e.reactions[i].1,
-        None => { e.reactions.push((reaction, Vec::new())); &mut e.reactions.last_mut().unwrap().1 }
-    };
-    let added = !entry.contains(&me);
-    if added { entry.push(me.clone()); } else { entry.retain(|u| *u != me); }
-    e.reactions.retain(|(_, users)| !users.is_empty());
-    Ok(Value::bool(added))
+    Ok(Value::bool(e.toggle_reaction(reaction, &me)))
 });
 
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_mark_as_read() |s, t, room, me| {

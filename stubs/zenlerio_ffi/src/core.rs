@@ -194,6 +194,19 @@ pub struct Event {
     pub mentions: Vec<String>,
 }
 
+impl Event {
+    /// Adds the user's reaction with this key, or takes it back; true when it is there now.
+    pub fn toggle_reaction(&mut self, key: String, user: &str) -> bool {
+        let added = match self.reactions.iter_mut().find(|(k, _)| *k == key) {
+            Some((_, users)) if users.iter().any(|u| u == user) => { users.retain(|u| u != user); false }
+            Some((_, users)) => { users.push(user.to_string()); true }
+            None => { self.reactions.push((key, vec![user.to_string()])); true }
+        };
+        self.reactions.retain(|(_, users)| !users.is_empty());
+        added
+    }
+}
+
 #[derive(Clone, Copy, PartialEq, Eq)]
 pub enum Membership {
     Joined,

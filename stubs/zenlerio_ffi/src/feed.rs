@@ -136,13 +136,7 @@ feed_method!(uniffi_zenlerio_ffi_fn_method_postfeed_toggle_reaction(room: RustBu
     feed_room(s, f, &me, &room)?;
     let r = s.room_mut(&room)?;
     let Some(e) = r.events.iter_mut().find(|e| e.id == key && is_post(e)) else { return err(OTHER, "no such post") };
-    let added = match e.reactions.iter_mut().find(|(k, _)| *k == reaction) {
-        Some((_, users)) if users.contains(&me) => { users.retain(|u| *u != me); false }
-        Some((_, users)) => { users.push(me.clone()); true }
-        None => { e.reactions.push((reaction, vec![me.clone()])); true }
-    };
-    e.reactions.retain(|(_, users)| !users.is_empty());
-    Ok(Value::bool(added))
+    Ok(Value::bool(e.toggle_reaction(reaction, &me)))
 });
 
 fn own_post<'a>(s: &'a mut State, room: &str, me: &str, key: &str) -> Res<&'a mut Event> {
