@@ -48,10 +48,11 @@ public class CoreTests
     }
 
     [Fact]
-    public async Task CheckServerRefusesAnAddressThatIsNoServer()
+    public async Task CheckServerFindsOnlyTheServerThatAnswers()
     {
-        var info = await ZenlerioFfiMethods.CheckServer("https://chat.example.org");
-        Assert.Equal("chat.example.org", info.Server);
+        var info = await ZenlerioFfiMethods.CheckServer("localhost:8008/");
+        Assert.Equal(ZenlerioFfiMethods.DefaultServer(), info.HomeserverUrl);
+        await Assert.ThrowsAsync<ZenlerioException.ServerNotFound>(() => ZenlerioFfiMethods.CheckServer("https://chat.example.org"));
         await Assert.ThrowsAsync<ZenlerioException.ServerNotFound>(() => ZenlerioFfiMethods.CheckServer("not a server"));
     }
 
@@ -75,18 +76,43 @@ public class CoreTests
     }
 
     [Fact]
-    public async Task ACancelledWatchHearsNothingMore()
+    public async Task ACancelledOrDisposedWatchHearsNothingMore()
     {
         var (alice, _, _) = await Stand.Account("alice");
         var rooms = new Rooms();
+        var disposed = new Rooms();
         var watch = await alice.ObserveRooms(rooms);
+        var other = await alice.ObserveRooms(disposed);
         Stand.Wait(rooms.Updates, _ => true);
+        Stand.Wait(disposed.Updates, _ => true);
         Assert.False(watch.IsFinished());
 
         watch.Cancel();
+        other.Dispose();
         Assert.True(watch.IsFinished());
         await alice.CreateGroup("Quiet", []);
         Assert.False(rooms.Updates.TryTake(out _, TimeSpan.FromMilliseconds(200)));
+        Assert.False(disposed.Updates.TryTake(out _, TimeSpan.FromMilliseconds(50)));
+    }
+
+    [Fact]
+    public async Task ARemovedMembersTimelineGetsNothingNew()
+    {
+        var (alice, _, _) = await Stand.Account("alice");
+        var (bob, bobId, _) = await Stand.Account("bob");
+        var roomId = await alice.CreateGroup("Club", [bobId]);
+        await bob.AcceptInvite(roomId);
+        using var bobTimeline = await bob.Timeline(roomId);
+        var items = new Items();
+        using var watch = bobTimeline.Observe(items);
+        using var aliceTimeline = await alice.Timeline(roomId);
+        await aliceTimeline.SendText("before");
+        items.WaitFor(e => Body(e) == "before");
+
+        await alice.RemoveMember(roomId, bobId);
+        await aliceTimeline.SendText("after");
+        await Task.Delay(200);
+        Assert.DoesNotContain(items.Events(), e => Body(e) == "after");
     }
 
     [Fact]

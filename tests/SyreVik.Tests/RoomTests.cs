@@ -53,6 +53,47 @@ public class RoomTests
         Assert.False(again[1].Marked);
     }
 
+    /// <summary>RoomView pages back once and keeps what it loaded; new messages must not push it out.</summary>
+    [Fact]
+    public async Task PagedHistoryStaysWhenNewMessagesArrive()
+    {
+        var (alice, _, _) = await Stand.Account("alice");
+        var room = await alice.CreateGroup("History", []);
+        using var timeline = await alice.Timeline(room);
+        for (var i = 0; i < 25; i++) await timeline.SendText("m" + i);
+        var items = new Items();
+        using var watch = timeline.Observe(items);
+        Assert.True(await timeline.PaginateBackwards());
+        items.WaitFor(e => e.Content is TimelineContent.Text { Body: "m0" });
+
+        for (var i = 25; i < 30; i++) await timeline.SendText("m" + i);
+        items.WaitFor(e => e.Content is TimelineContent.Text { Body: "m29" });
+        lock (items.All)
+        {
+            Assert.Contains(items.All, i => i.Kind is TimelineItemKind.TimelineStart);
+            Assert.Contains(items.Events(), e => e.Content is TimelineContent.Text { Body: "m0" });
+        }
+    }
+
+    [Fact]
+    public async Task AFileAndAVoiceNoteArriveWithTheirNamesAndSources()
+    {
+        var (alice, bob, roomId) = await Stand.DirectChat();
+        using var sending = await alice.Timeline(roomId);
+        using var receiving = await bob.Timeline(roomId);
+        var items = new Items();
+        using var watch = receiving.Observe(items);
+
+        await sending.SendFile("milk, eggs"u8.ToArray(), "list.txt", "text/plain");
+        await sending.SendVoice([1, 2, 3], "audio/mp4", 1500, [0.5f]);
+        var file = (TimelineContent.File)items.WaitFor(e => e.Content is TimelineContent.File).Content;
+        var voice = (TimelineContent.Audio)items.WaitFor(e => e.Content is TimelineContent.Audio).Content;
+        Assert.Equal("list.txt", file.Name);
+        Assert.Equal("milk, eggs"u8.ToArray(), await bob.LoadMedia(file.Source, 0, 0));
+        Assert.Equal(new byte[] { 1, 2, 3 }, await bob.LoadMedia(voice.Source, 0, 0));
+        Assert.True(voice.Voice);
+    }
+
     [Fact]
     public async Task RowsFollowInsertsUpdatesAndRemovalsFromTheCore()
     {

@@ -40,12 +40,13 @@ public class SecurityTests
     {
         var name = Stand.NewName("crypto");
         var first = await ZenlerioFfiMethods.CreateClient(Stand.Store(), null, null);
-        await first.Register(name, "password1", "invite", "laptop");
-        var key = await first.EnableRecovery("password1", "three words-joined!");
+        await first.Register(name, "long words-joined!", "invite", "laptop");
+        await Assert.ThrowsAsync<ZenlerioException.WeakPassphrase>(() => first.EnableRecovery("long words-joined!", "long words-joined!"));
+        var key = await first.EnableRecovery("long words-joined!", "three words-joined!");
         Assert.True((await first.EncryptionStatus()).DeviceVerified);
 
         var second = await ZenlerioFfiMethods.CreateClient(Stand.Store(), null, null);
-        await second.Login(name, "password1", "desktop");
+        await second.Login(name, "long words-joined!", "desktop");
         var model = new EncryptionModel();
         model.Set(await second.EncryptionStatus());
         Assert.True(model.NeedsVerification);
@@ -112,6 +113,15 @@ public class SecurityTests
         Assert.True(VerificationDialog.Describe(cancelled, "Bob").Finished);
         Assert.Equal(UserTrust.NoIdentity, await alice.UserTrust(bobId));
         await Assert.ThrowsAsync<ZenlerioException.Other>(() => asked.Confirm());
+    }
+
+    [Fact]
+    public void ALinkThatHidesWhereItLeadsAsksFirst()
+    {
+        foreach (var url in new[] { "http://127.0.0.1:8080/login", "https://mybank.example@evil.test/", "https://p\u0430ypal.example/" })
+            Assert.True(ZenlerioFfiMethods.CheckLink(url, url)!.Warn, url);
+        Assert.Equal("evil.test", ZenlerioFfiMethods.CheckLink("x", "https://mybank.example@evil.test/")!.Host);
+        Assert.False(ZenlerioFfiMethods.CheckLink("https://example.org/a", "https://example.org/a")!.Warn);
     }
 
     sealed class Requests : VerificationRequestListener

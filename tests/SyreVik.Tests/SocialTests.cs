@@ -51,15 +51,60 @@ public class SocialTests
         var (bob, bobId, _) = await Stand.Account("bob");
         Assert.Equal(PresenceStatus.Offline, (await alice.Presence(bobId)).Status);
         await bob.StartSync();
-        await bob.SetStatus("Na horách", 1);
+        var until = (ulong)DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
+        await bob.SetStatus("Na horách", until);
         var info = await alice.Presence(bobId);
         Assert.Equal(PresenceStatus.Online, info.Status);
         Assert.Equal("Na horách", info.StatusText);
-
-        Assert.True(await bob.ExpireStatus(2));
+        Assert.True(await bob.ExpireStatus(until));
         Assert.Null(await bob.OwnStatus());
+
+        await bob.SetStatus("Hned jsem zpět", (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+        Assert.Null(await bob.OwnStatus());
+        Assert.Null((await alice.Presence(bobId)).StatusText);
         await bob.SavePreferences((await bob.Preferences()) with { SharePresence = false });
         Assert.Equal(PresenceStatus.Unknown, (await alice.Presence(bobId)).Status);
+    }
+
+    [Fact]
+    public async Task WithReadReceiptsOffTheSenderDoesNotSeeItRead()
+    {
+        var (alice, bob, roomId) = await Stand.DirectChat();
+        await bob.SavePreferences((await bob.Preferences()) with { SendReadReceipts = false });
+        using var aliceTimeline = await alice.Timeline(roomId);
+        await aliceTimeline.SendText("seen?");
+        await bob.MarkRoomRead(roomId);
+
+        var items = new Items();
+        using var watch = aliceTimeline.Observe(items);
+        Assert.Empty(items.WaitFor(e => Body(e) == "seen?").ReadBy);
+        var aliceRooms = new Rooms();
+        using var aliceList = await alice.ObserveRooms(aliceRooms);
+        Assert.Equal(MessageDelivery.Sent, Stand.Wait(aliceRooms.Updates, _ => true).Single(r => r.Id == roomId).LastMessage!.Delivery);
+        var bobRooms = new Rooms();
+        using var bobList = await bob.ObserveRooms(bobRooms);
+        Assert.Equal(0ul, Stand.Wait(bobRooms.Updates, _ => true).Single(r => r.Id == roomId).UnreadMessages);
+    }
+
+    [Fact]
+    public async Task ABlockedPersonsMessagesAreHiddenUntilUnblocked()
+    {
+        var (alice, bob, roomId) = await Stand.DirectChat();
+        await bob.BlockUser(alice.UserId()!);
+        using var aliceTimeline = await alice.Timeline(roomId);
+        await aliceTimeline.SendText("hidden");
+
+        using var bobTimeline = await bob.Timeline(roomId);
+        var items = new Items();
+        using var watch = bobTimeline.Observe(items);
+        var rooms = new Rooms();
+        using var list = await bob.ObserveRooms(rooms);
+        Assert.Equal(0ul, Stand.Wait(rooms.Updates, _ => true).Single(r => r.Id == roomId).UnreadMessages);
+        items.WaitFor(_ => true);
+        Assert.DoesNotContain(items.Events(), e => Body(e) == "hidden");
+
+        await bob.UnblockUser(alice.UserId()!);
+        items.WaitFor(e => Body(e) == "hidden");
     }
 
     sealed class People : LiveLocationListener

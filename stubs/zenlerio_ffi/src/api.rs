@@ -4,7 +4,7 @@ use std::path::Path;
 
 use crate::core::*;
 use crate::ffi::*;
-use crate::wire::{encode, Reader, Writer};
+use crate::wire::{encode, encode_vec, Reader, Writer};
 
 pub fn string_value(s: String) -> Value {
     Value::Buf(RustBuffer::from_vec(s.into_bytes()))
@@ -37,13 +37,13 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_func_core_version(_status: &mut RustCal
 }
 
 /// A server address is an optional http(s) scheme, a host of letters, digits, dots and dashes,
-/// and an optional port.
+/// and an optional port. The stand-in serves its default server alone: another host answers nothing.
 fn parse_server(input: &str) -> Res<(String, String)> {
     let input = input.trim();
-    let (scheme, rest) = match input.split_once("://") {
-        Some((scheme, rest)) if scheme == "http" || scheme == "https" => (scheme, rest),
+    let rest = match input.split_once("://") {
+        Some((scheme, rest)) if scheme == "http" || scheme == "https" => rest,
         Some(_) => return err(SERVER_NOT_FOUND, format!("{input} is not a server address")),
-        None => ("https", input),
+        None => input,
     };
     let authority = rest.trim_end_matches('/');
     let (host, port) = match authority.split_once(':') {
@@ -56,11 +56,10 @@ fn parse_server(input: &str) -> Res<(String, String)> {
     if !host_ok || !port_ok {
         return err(SERVER_NOT_FOUND, format!("{input} is not a server address"));
     }
-    let url = match port {
-        Some(port) => format!("{scheme}://{}:{port}", host.to_lowercase()),
-        None => format!("{scheme}://{}", host.to_lowercase()),
-    };
-    Ok((host.to_lowercase(), url))
+    if authority.to_lowercase() != DEFAULT_SERVER.split("://").nth(1).unwrap_or_default() {
+        return err(SERVER_NOT_FOUND, format!("no server answers at {input}"));
+    }
+    Ok((host.to_lowercase(), DEFAULT_SERVER.to_string()))
 }
 
 async_export!(uniffi_zenlerio_ffi_fn_func_check_server(server: RustBuffer) {
@@ -92,12 +91,39 @@ fn session_text(user: &str, device: &str, server: &str, token: &str) -> String {
 
 const ACCOUNT_FILE: &str = "stand-in-account";
 
-/// Keeps what a restore needs in the store, so a session survives a restart of the process.
-fn save_account(store: &str, session: &str, display_name: &str) {
-    if store.is_empty() {
-        return;
+/// What a restore needs, kept in the store with the session: the profile with its picture, the
+/// password's salted hash, the preferences, and the app lock with its PIN's hash and failed tries.
+fn write_account(w: &mut Writer, s: &State, session: &str, u: &User) {
+    w.string(session);
+    w.string(&u.display_name);
+    w.opt(u.avatar.as_ref().and_then(|a| s.media.get(a).map(|m| (a, m))), |w, (a, m)| { w.string(a); w.bytes(m); });
+    w.opt_string(u.password.as_deref());
+    write_prefs(w, &u.prefs);
+    let l = &u.lock;
+    w.opt_string(l.pin.as_deref());
+    w.bool(l.biometrics);
+    w.u32(l.timeout);
+    w.bool(l.wipe);
+    w.u32(l.failed);
+    w.u64(l.blocked_until);
+}
+
+/// Writes each signed-in client's account to its store when it changed, so a session survives a
+/// restart of the process.
+pub fn persist(s: &mut State) {
+    let mut changed = Vec::new();
+    for c in s.clients.values().filter(|c| !c.store.is_empty()) {
+        let (Some(user), Some(token)) = (&c.user, &c.token) else { continue };
+        let Some(u) = s.users.get(user) else { continue };
+        let bytes = encode_vec(|w| write_account(w, s, &session_text(user, &c.device, &c.server, token), u));
+        if s.saved.get(&c.store) != Some(&bytes) {
+            changed.push((c.store.clone(), bytes));
+        }
     }
-    let _ = std::fs::write(Path::new(store).join(ACCOUNT_FILE), format!("{session}\n{display_name}"));
+    for (store, bytes) in changed {
+        let _ = std::fs::write(Path::new(&store).join(ACCOUNT_FILE), &bytes);
+        s.saved.insert(store, bytes);
+    }
 }
 
 async_export!(uniffi_zenlerio_ffi_fn_func_restore_client(session: RustBuffer, data_dir: RustBuffer, passphrase: RustBuffer) {
@@ -111,12 +137,18 @@ async_export!(uniffi_zenlerio_ffi_fn_func_restore_client(session: RustBuffer, da
     with(|s| {
         if !s.users.contains_key(user) {
             // After a restart the account comes back from the store, when it is the same one.
-            let saved = std::fs::read_to_string(Path::new(&store).join(ACCOUNT_FILE)).unwrap_or_default();
-            let lines: Vec<&str> = saved.split('\n').collect();
-            if lines.len() < 5 || lines[..4].join("\n") != session {
+            let mut r = Reader::new(std::fs::read(Path::new(&store).join(ACCOUNT_FILE)).unwrap_or_default());
+            if r.string() != session {
                 return err(INVALID_SESSION, "the session is not known to the server");
             }
-            let mut account = User::new(user, None, lines[4]);
+            let mut account = User::new(user, None, &r.string());
+            if let Some((url, data)) = r.opt(|r| (r.string(), r.bytes())) {
+                s.media.insert(url.clone(), data);
+                account.avatar = Some(url);
+            }
+            account.password = r.opt_string();
+            account.prefs = read_prefs(&mut r);
+            account.lock = AppLock { pin: r.opt_string(), biometrics: r.bool(), timeout: r.u32(), wipe: r.bool(), failed: r.u32(), blocked_until: r.u64() };
             account.devices.push(Device { id: device.to_string(), name: None, token: token.to_string(), last_seen: now_ms(), verified: false });
             s.users.insert(user.to_string(), account);
         }
@@ -167,11 +199,7 @@ fn sign_in(s: &mut State, client: u64, user: &str, device_name: &str) -> Res<Str
     let c = s.clients.get_mut(&client).unwrap();
     c.user = Some(user.to_string());
     c.token = Some(token.clone());
-    let session = session_text(user, &c.device, &c.server, &token);
-    let store = c.store.clone();
-    let name = s.user(user)?.display_name.clone();
-    save_account(&store, &session, &name);
-    Ok(session)
+    Ok(session_text(user, &c.device, &c.server, &token))
 }
 
 /// "@alice:host" or plain "alice", which means that name on the client's server.
@@ -190,7 +218,7 @@ async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_login(ptr: u64, username
         let client = s.client(ptr)?;
         let id = user_id(&username, &s.server_of(client));
         match s.users.get(&id) {
-            Some(user) if user.password.as_deref() == Some(password.as_str()) => {}
+            Some(user) if user.password.as_deref().map_or(false, |hash| crate::security::secret_matches(hash, &password)) => {}
             _ => return err(INVALID_CREDENTIALS, "wrong user name or password"),
         }
         Ok(string_value(sign_in(s, client, &id, &device)?))
@@ -212,7 +240,7 @@ async_export!(uniffi_zenlerio_ffi_fn_method_pockyclient_register(ptr: u64, usern
         if s.users.contains_key(&id) {
             return err(USERNAME_TAKEN, format!("{local} is taken"));
         }
-        s.users.insert(id.clone(), User::new(&id, Some(password), &local));
+        s.users.insert(id.clone(), User::new(&id, Some(crate::security::hash_secret(&password)), &local));
         Ok(string_value(sign_in(s, client, &id, &device)?))
     })
 });
@@ -326,12 +354,15 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_preferences() |s, c, me
     Ok(buf(|w| write_prefs(w, &prefs)))
 });
 
-client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_save_preferences(preferences: RustBuffer) |s, c, me| {
-    let mut r = reader(preferences);
-    let prefs = Prefs {
+fn read_prefs(r: &mut Reader) -> Prefs {
+    Prefs {
         onboarding_done: r.bool(), chat_look: r.i32(), notification: r.i32(), location: r.i32(),
         presence: r.bool(), typing: r.bool(), receipts: r.bool(), screenshots: r.bool(),
-    };
+    }
+}
+
+client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_save_preferences(preferences: RustBuffer) |s, c, me| {
+    let prefs = read_prefs(&mut reader(preferences));
     s.user_mut(&me)?.prefs = prefs;
     Ok(Value::Void)
 });
@@ -592,9 +623,9 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_can_moderate_messages(r
 });
 
 client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_mark_room_read(room: RustBuffer) |s, c, me| {
-    let r = s.joined_room(&me, &text(room))?;
-    let count = r.events.len();
-    r.read.insert(me.clone(), count);
+    let room = text(room);
+    s.joined_room(&me, &room)?;
+    s.mark_read(&room, &me)?;
     Ok(Value::Void)
 });
 
@@ -700,8 +731,9 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_report_message(room: Ru
 
 pub fn open_timeline(s: &mut State, client: u64, me: &str, room: &str, view: View) -> Res<Value> {
     s.joined_room(me, room)?;
+    let times = s.shown(s.room(room)?, &view, me).iter().map(|e| e.ts).collect();
     let id = next_id();
-    s.timelines.insert(id, Timeline { client, room: room.to_string(), view, window: PAGE });
+    s.timelines.insert(id, Timeline { client, room: room.to_string(), view, since: page_back(times, u64::MAX).0 });
     Ok(Value::U64(s.handle(Obj::Timeline(id))))
 }
 
@@ -748,11 +780,11 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_method_roomtimeline_observe(ptr: u64, l
 }
 
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_paginate_backwards() |s, t, room, me| {
-    let view = s.timelines[&t].view.clone();
-    let total = s.room(&room)?.events.iter().filter(|e| view.shows(e)).count();
-    let timeline = s.timelines.get_mut(&t).unwrap();
-    timeline.window = (timeline.window + PAGE).min(total.max(PAGE));
-    Ok(Value::bool(timeline.window >= total))
+    let (view, since) = (s.timelines[&t].view.clone(), s.timelines[&t].since);
+    let times = s.shown(s.room(&room)?, &view, &me).iter().map(|e| e.ts).collect();
+    let (since, start) = page_back(times, since);
+    s.timelines.get_mut(&t).unwrap().since = since;
+    Ok(Value::bool(start))
 });
 
 /// Who a text mentions: "@name" of a member, by id or display name.
@@ -843,9 +875,7 @@ timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_toggle_reaction(key:
 });
 
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_mark_as_read() |s, t, room, me| {
-    let r = s.room_mut(&room)?;
-    let count = r.events.len();
-    r.read.insert(me.clone(), count);
+    s.mark_read(&room, &me)?;
     Ok(Value::Void)
 });
 
@@ -864,9 +894,9 @@ fn server_of_timeline(s: &State, t: u64) -> String {
 
 timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_send_image(data: RustBuffer, caption: RustBuffer, _full: i8) |s, t, room, me| {
     let (data, caption) = (bytes(data), reader(caption).opt_string());
-    let size = data.len() as u64;
+    let (size, name) = (data.len() as u64, image_name(&data));
     let source = s.store_media(data, &server_of_timeline(s, t))?;
-    s.post(&room, &me, Content::Image { caption, source, name: "image".into(), size }, None, Vec::new())?;
+    s.post(&room, &me, Content::Image { caption, source, name, size }, None, Vec::new())?;
     Ok(Value::Void)
 });
 
@@ -906,10 +936,7 @@ timeline_method!(uniffi_zenlerio_ffi_fn_method_roomtimeline_send_location(locati
     let accuracy = r.opt(|r| r.f64());
     let area = reader(area).i32();
     let (lat, lon) = crate::funcs::blur(lat, lon, area);
-    let geo_uri = match accuracy {
-        Some(a) => format!("geo:{lat:.6},{lon:.6};u={a:.0}"),
-        None => format!("geo:{lat:.6},{lon:.6}"),
-    };
+    let geo_uri = crate::funcs::geo_uri(lat, lon, crate::funcs::area_radius(area).or(accuracy));
     s.post(&room, &me, Content::Location { geo_uri, description: None }, None, Vec::new())?;
     Ok(Value::Void)
 });

@@ -30,6 +30,27 @@ pub const MAX_UPLOAD: u64 = 100 * 1024 * 1024;
 /// How many events a timeline shows at first, and how many more each backwards page adds.
 pub const PAGE: usize = 20;
 
+/// Where a page back from `since` begins, given the times of everything that can be shown, and
+/// whether it reaches the start.
+pub fn page_back(mut times: Vec<u64>, since: u64) -> (u64, bool) {
+    times.retain(|t| *t < since);
+    times.sort_unstable();
+    if times.len() <= PAGE { (0, true) } else { (times[times.len() - PAGE], false) }
+}
+
+/// A name for an image from its first bytes, as the sender's file had.
+pub fn image_name(data: &[u8]) -> String {
+    let kind = match data {
+        [0x89, b'P', b'N', b'G', ..] => "png",
+        [0xFF, 0xD8, 0xFF, ..] => "jpg",
+        [b'G', b'I', b'F', b'8', ..] => "gif",
+        [b'R', b'I', b'F', b'F', _, _, _, _, b'W', b'E', b'B', b'P', ..] => "webp",
+        [b'B', b'M', ..] => "bmp",
+        _ => "bin",
+    };
+    format!("image.{kind}")
+}
+
 pub fn now_ms() -> u64 {
     SystemTime::now().duration_since(UNIX_EPOCH).map(|d| d.as_millis() as u64).unwrap_or(0)
 }
@@ -64,8 +85,7 @@ pub struct AppLock {
 
 pub struct User {
     pub id: String,
-    /// None for an account that came back from a saved session after a restart: it can be
-    /// restored but not signed into with a password.
+    /// The salted hash of the password; None once the account is deleted.
     pub password: Option<String>,
     pub display_name: String,
     pub avatar: Option<String>,
@@ -107,6 +127,10 @@ impl User {
     pub fn device(&self, id: &str) -> Option<&Device> {
         self.devices.iter().find(|d| d.id == id)
     }
+    /// The status until the end it was set for.
+    pub fn current_status(&self) -> Option<(String, Option<u64>)> {
+        self.status.clone().filter(|(_, until)| until.map_or(true, |u| u > now_ms()))
+    }
 }
 
 /// Someone sharing their live location in a room.
@@ -116,6 +140,8 @@ pub struct LiveShare {
     pub ends: u64,
     pub location: Option<(f64, f64, Option<f64>)>,
     pub updated: Option<u64>,
+    /// The LiveLocation event in the room that shows this share.
+    pub event: String,
 }
 
 /// A verification between one client and the clients it asked.
@@ -152,7 +178,8 @@ impl Flow {
 pub struct Feed {
     pub client: u64,
     pub rooms: Vec<String>,
-    pub window: usize,
+    /// The time of the oldest post loaded: the feed shows every post since.
+    pub since: u64,
 }
 
 #[derive(Clone)]
@@ -232,6 +259,8 @@ pub struct Room {
     pub events: Vec<Event>,
     /// How many of the room's events each member has read.
     pub read: HashMap<String, usize>,
+    /// How far others see each member has read: it moves only while the member sends receipts.
+    pub receipts: HashMap<String, usize>,
     pub muted: HashSet<String>,
     pub favourite: HashSet<String>,
     pub lifetime: Option<u64>,
@@ -289,7 +318,8 @@ pub struct Timeline {
     pub client: u64,
     pub room: String,
     pub view: View,
-    pub window: usize,
+    /// The time of the oldest event loaded: the timeline shows every event since.
+    pub since: u64,
 }
 
 /// What an observer watches, and what it was last told.
@@ -340,27 +370,48 @@ pub struct State {
     pub recovery_phrases: HashMap<String, String>,
     /// Listener handles to free once the lock is released.
     pub released: Vec<Listener>,
+    /// What was last written to each store, so that only a change is written again.
+    pub saved: HashMap<String, Vec<u8>>,
 }
 
 static STATE: Mutex<Option<State>> = Mutex::new(None);
 
+/// Listener calls (with their arguments) and frees (without), in the order they were computed,
+/// and whether a thread is delivering them.
+static OUTBOX: Mutex<(std::collections::VecDeque<(Listener, Option<Vec<Arg>>)>, bool)> = Mutex::new((std::collections::VecDeque::new(), false));
+
 /// Runs one operation on the shared state, then tells every observer what changed. The
-/// listeners are called after the lock is released, since they may call back in.
+/// listeners are called after the lock is released, since they may call back in; one thread at
+/// a time delivers, so each listener hears its changes in the order they were computed.
 pub fn with<T>(f: impl FnOnce(&mut State) -> Res<T>) -> Res<T> {
-    let (result, calls, released) = {
+    let result = {
         let mut guard = STATE.lock().unwrap_or_else(|e| e.into_inner());
         let state = guard.get_or_insert_with(State::default);
+        state.expire_messages();
         let result = f(state);
+        crate::api::persist(state);
         let calls = state.notifications();
-        (result, calls, std::mem::take(&mut state.released))
+        let mut outbox = OUTBOX.lock().unwrap_or_else(|e| e.into_inner());
+        outbox.0.extend(calls.into_iter().map(|(listener, args)| (listener, Some(args))));
+        outbox.0.extend(std::mem::take(&mut state.released).into_iter().map(|listener| (listener, None)));
+        if std::mem::replace(&mut outbox.1, true) {
+            return result;
+        }
+        result
     };
-    for (listener, args) in calls {
-        listener.call(args);
+    loop {
+        let next = {
+            let mut outbox = OUTBOX.lock().unwrap_or_else(|e| e.into_inner());
+            let next = outbox.0.pop_front();
+            outbox.1 = next.is_some();
+            next
+        };
+        match next {
+            Some((listener, Some(args))) => listener.call(args),
+            Some((listener, None)) => listener.free(),
+            None => return result,
+        }
     }
-    for listener in released {
-        listener.free();
-    }
-    result
 }
 
 pub fn host_of(server: &str) -> String {
@@ -390,6 +441,15 @@ impl State {
         match self.handles.get(&handle).copied() {
             Some(obj) => self.handle(obj),
             None => 0,
+        }
+    }
+
+    /// Frees one reference; a task stops with the last one, as cancel stops it.
+    pub fn free_handle(&mut self, handle: u64) {
+        if let Some(Obj::Task(id)) = self.handles.remove(&handle) {
+            if !self.handles.values().any(|o| matches!(o, Obj::Task(t) if *t == id)) {
+                self.cancel_task(id);
+            }
         }
     }
 
@@ -469,12 +529,46 @@ impl State {
     pub fn post(&mut self, room: &str, sender: &str, content: Content, reply_to: Option<String>, mentions: Vec<String>) -> Res<String> {
         let id = format!("${}", next_id());
         let last_ts = self.room(room)?.events.last().map(|e| e.ts).unwrap_or(0);
+        let room_id = room.to_string();
         let room = self.room_mut(room)?;
         let ts = now_ms().max(last_ts + 1);
         room.events.push(Event { id: id.clone(), sender: sender.to_string(), ts, content, edited: false, reactions: Vec::new(), reply_to, mentions });
-        room.read.insert(sender.to_string(), room.events.len());
         room.typing.retain(|u| u != sender);
+        self.mark_read(&room_id, sender)?;
         Ok(id)
+    }
+
+    /// The user has read the whole room; others see it only while the user sends read receipts.
+    pub fn mark_read(&mut self, room: &str, user: &str) -> Res<()> {
+        let receipts = self.users.get(user).map(|u| u.prefs.receipts).unwrap_or(true);
+        let r = self.room_mut(room)?;
+        let count = r.events.len();
+        r.read.insert(user.to_string(), count);
+        if receipts {
+            r.receipts.insert(user.to_string(), count);
+        }
+        Ok(())
+    }
+
+    /// Whether the viewer blocked the sender, whose events, posts and invitations they don't see.
+    pub fn hidden(&self, viewer: &str, sender: &str) -> bool {
+        self.users.get(viewer).map(|u| u.blocked.iter().any(|b| b == sender)).unwrap_or(false)
+    }
+
+    /// The server deletes the messages older than their room's message lifetime.
+    fn expire_messages(&mut self) {
+        let now = now_ms();
+        for r in self.rooms.iter_mut() {
+            let Some(seconds) = r.lifetime else { continue };
+            let expired = |e: &Event| !e.content.is_state() && e.ts.saturating_add(seconds.saturating_mul(1000)) <= now;
+            let events = &r.events;
+            for n in r.read.values_mut().chain(r.receipts.values_mut()) {
+                *n -= events[..(*n).min(events.len())].iter().filter(|e| expired(e)).count();
+            }
+            r.events.retain(|e| !expired(e));
+            let events = &r.events;
+            r.pinned.retain(|p| events.iter().any(|e| e.id == *p));
+        }
     }
 
     pub fn new_room(&mut self, creator: &str, name: &str, direct: bool, invited: &[String]) -> Res<String> {
@@ -488,7 +582,7 @@ impl State {
         }
         self.rooms.push(Room {
             id: id.clone(), name: name.to_string(), topic: None, avatar: None, direct, members, events: Vec::new(),
-            read: HashMap::new(), muted: HashSet::new(), favourite: HashSet::new(), lifetime: None, pinned: Vec::new(),
+            read: HashMap::new(), receipts: HashMap::new(), muted: HashSet::new(), favourite: HashSet::new(), lifetime: None, pinned: Vec::new(),
             typing: Vec::new(), reports: Vec::new(),
         });
         self.post(&id, creator, Content::RoomCreated, None, Vec::new())?;
@@ -581,7 +675,7 @@ impl State {
             }
             Watch::OwnStatus { client } => {
                 let me = self.me(*client).ok()?;
-                let status = self.users.get(&me)?.status.clone();
+                let status = self.users.get(&me)?.current_status();
                 let bytes = encode_vec(|w| w.opt(status, |w, (text, until)| { w.string(&text); w.opt_u64(until); }));
                 Some(Payload::Whole(vec![Arg::Buf(bytes.clone())], bytes))
             }
@@ -614,7 +708,8 @@ impl State {
     // -- encodings ----------------------------------------------------------------------------
 
     pub fn write_rooms(&self, w: &mut Writer, me: &str) {
-        let mut rooms: Vec<&Room> = self.rooms.iter().filter(|r| r.member(me).is_some()).collect();
+        let mut rooms: Vec<&Room> = self.rooms.iter().filter(|r| r.member(me).map_or(false, |m| m.membership == Membership::Joined
+            || !m.inviter.as_deref().map_or(false, |by| self.hidden(me, by)))).collect();
         // Newest activity first.
         rooms.sort_by_key(|r| std::cmp::Reverse(r.events.last().map(|e| e.ts).unwrap_or(0)));
         w.seq(rooms.into_iter(), |w, r| self.write_room(w, r, me));
@@ -631,10 +726,10 @@ impl State {
             Some(user) if r.avatar.is_none() => self.users.get(user).and_then(|u| u.avatar.clone()),
             _ => r.avatar.clone(),
         };
-        let last = r.events.iter().rev().find(|e| !e.content.is_state());
+        let last = r.events.iter().rev().find(|e| !e.content.is_state() && !self.hidden(me, &e.sender));
         let read = r.read.get(me).copied().unwrap_or(0);
         let unread: Vec<&Event> = if invite { Vec::new() } else {
-            r.events.iter().skip(read).filter(|e| e.sender != me && !e.content.is_state()).collect()
+            r.events.iter().skip(read).filter(|e| e.sender != me && !e.content.is_state() && !self.hidden(me, &e.sender)).collect()
         };
         w.string(&r.id);
         w.string(&name);
@@ -646,7 +741,7 @@ impl State {
             write_message_content(w, &e.content);
             // Own messages are Read once another member has read past them.
             let position = r.events.iter().position(|x| x.id == e.id).unwrap_or(0);
-            let seen = r.read.iter().any(|(u, n)| u != me && *n > position);
+            let seen = r.receipts.iter().any(|(u, n)| u != me && *n > position);
             w.opt((e.sender == me).then_some(if seen { 4 } else { 3 }), |w, d| w.i32(d));
         });
         w.opt_u64(r.events.last().map(|e| e.ts));
@@ -660,12 +755,21 @@ impl State {
         w.bool(r.muted.contains(me));
     }
 
-    /// The items a timeline shows now, each with its id and its encoding for this viewer.
+    /// The events a timeline's view shows this viewer, oldest first.
+    pub fn shown<'a>(&self, room: &'a Room, view: &View, me: &str) -> Vec<&'a Event> {
+        room.events.iter().filter(|e| view.shows(e) && !self.hidden(me, &e.sender)).collect()
+    }
+
+    /// The items a timeline shows now, each with its id and its encoding for this viewer; a
+    /// member who left or was removed is shown nothing more.
     pub fn items(&self, t: &Timeline) -> Res<Vec<(String, Vec<u8>)>> {
         let me = self.me(t.client)?;
         let room = self.room(&t.room)?;
-        let events: Vec<&Event> = room.events.iter().filter(|e| t.view.shows(e)).collect();
-        let start = events.len().saturating_sub(t.window);
+        if !room.joined(&me) {
+            return err(OTHER, "not a member of this room");
+        }
+        let events = self.shown(room, &t.view, &me);
+        let start = events.iter().take_while(|e| e.ts < t.since).count();
         let mut items = Vec::new();
         if start == 0 {
             items.push(("start".to_string(), encode_vec(|w| { w.string("start"); w.i32(3); })));
@@ -715,11 +819,11 @@ impl State {
         w.i32(2);
         w.u8(0);
         let position = room.events.iter().position(|x| x.id == e.id).unwrap_or(0);
-        let readers: Vec<&String> = room.read.iter().filter(|(u, n)| **u != e.sender && **n > position).map(|(u, _)| u).collect();
+        let readers: Vec<&String> = room.receipts.iter().filter(|(u, n)| **u != e.sender && **n > position).map(|(u, _)| u).collect();
         w.seq(readers.into_iter(), |w, u| { w.string(u); w.opt_u64(None); });
         w.bool(message);
         w.bool(own && message && matches!(e.content, Content::Text { .. }));
-        w.bool(own && message);
+        w.bool((own || room.role(me) <= 2) && message);
     }
 }
 
@@ -769,21 +873,23 @@ pub fn write_timeline_content(w: &mut Writer, c: &Content) {
             w.opt(Some(*height), |w, v| w.u32(v));
             w.opt_u64(Some(*duration));
             w.opt_u64(Some(*size));
-            w.string("video");
+            w.string(&format!("video.{}", match mime.rsplit('/').next().unwrap_or("") {
+                "quicktime" => "mov", "x-matroska" => "mkv", "x-m4v" => "m4v", "" => "mp4", other => other,
+            }));
             w.opt_string(Some(mime));
         }
         Content::Audio { source, caption, duration, waveform, voice } => {
             w.i32(6);
-            w.string(source);
             w.string(caption);
+            w.string(source);
             w.opt_u64(Some(*duration));
             w.seq(waveform.iter(), |w, v| w.u16(*v));
             w.bool(*voice);
         }
         Content::File { source, name, size, mime } => {
             w.i32(7);
-            w.string(source);
             w.string(name);
+            w.string(source);
             w.opt_u64(Some(*size));
             w.opt_string(Some(mime));
         }

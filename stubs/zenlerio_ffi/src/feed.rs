@@ -10,18 +10,24 @@ fn is_post(e: &Event) -> bool {
     e.reply_to.is_none() && !e.content.is_state() && !matches!(e.content, Content::Redacted | Content::LiveLocation { .. })
 }
 
-/// The feed's posts, newest first, as many as it has paged in.
+/// Every post the feed can show its reader, with its room; a blocked author's are left out.
+fn all_posts<'a>(s: &'a State, f: &Feed, me: &str) -> Vec<(&'a Room, &'a Event)> {
+    s.rooms.iter()
+        .filter(|r| f.rooms.contains(&r.id) && r.joined(me))
+        .flat_map(|r| r.events.iter().filter(|e| is_post(e) && !s.hidden(me, &e.sender)).map(move |e| (r, e)))
+        .collect()
+}
+
+/// The feed's posts, newest first, every one since the oldest it has paged in.
 pub fn posts(s: &State, feed: u64) -> Res<Vec<u8>> {
     let f = s.feeds.get(&feed).ok_or(Error { tag: OTHER, message: "unknown feed".into() })?;
     let me = s.me(f.client)?;
-    let mut all: Vec<(&Room, &Event)> = s.rooms.iter()
-        .filter(|r| f.rooms.contains(&r.id) && r.joined(&me))
-        .flat_map(|r| r.events.iter().filter(|e| is_post(e)).map(move |e| (r, e)))
-        .collect();
+    let mut all = all_posts(s, f, &me);
+    all.retain(|(_, e)| e.ts >= f.since);
     all.sort_by_key(|(_, e)| std::cmp::Reverse(e.ts));
-    all.truncate(f.window);
     Ok(encode_vec(|w| w.seq(all.into_iter(), |w, (r, e)| {
-        let comments: Vec<&Event> = r.events.iter().filter(|c| c.reply_to.as_deref() == Some(e.id.as_str()) && !matches!(c.content, Content::Redacted)).collect();
+        let comments: Vec<&Event> = r.events.iter().filter(|c| c.reply_to.as_deref() == Some(e.id.as_str())
+            && !matches!(c.content, Content::Redacted) && !s.hidden(&me, &c.sender)).collect();
         w.string(&r.id);
         w.string(&r.name);
         w.opt_string(r.avatar.as_deref());
@@ -52,7 +58,8 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_set_feed_room(room: Rus
 client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_open_feed(rooms: RustBuffer) |s, c, me| {
     let rooms = crate::api::strings(rooms);
     let id = next_id();
-    s.feeds.insert(id, Feed { client: c, rooms, window: 0 });
+    // Nothing older than the feed is loaded until it pages back; new posts show as they come.
+    s.feeds.insert(id, Feed { client: c, rooms, since: now_ms() });
     Ok(Value::U64(s.handle(Obj::Feed(id))))
 });
 
@@ -94,24 +101,20 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_method_postfeed_observe(ptr: u64, liste
     }))
 }
 
-fn total_posts(s: &State, id: u64, me: &str) -> usize {
-    let f = &s.feeds[&id];
-    s.rooms.iter().filter(|r| f.rooms.contains(&r.id) && r.joined(me)).map(|r| r.events.iter().filter(|e| is_post(e)).count()).sum()
-}
 
 #[no_mangle]
 pub extern "C" fn uniffi_zenlerio_ffi_fn_method_postfeed_is_empty(ptr: u64, status: &mut RustCallStatus) -> i8 {
     call(status, || with(|s| {
         let (id, _, me) = feed(s, ptr)?;
-        Ok((total_posts(s, id, &me) == 0) as i8)
+        Ok(all_posts(s, &s.feeds[&id], &me).is_empty() as i8)
     }))
 }
 
 feed_method!(uniffi_zenlerio_ffi_fn_method_postfeed_load_older() |s, f, c, me| {
-    let total = total_posts(s, f, &me);
-    let feed = s.feeds.get_mut(&f).unwrap();
-    feed.window = (feed.window + PAGE).min(total.max(PAGE));
-    Ok(Value::bool(feed.window >= total))
+    let times = all_posts(s, &s.feeds[&f], &me).iter().map(|(_, e)| e.ts).collect();
+    let (since, start) = page_back(times, s.feeds[&f].since);
+    s.feeds.get_mut(&f).unwrap().since = since;
+    Ok(Value::bool(start))
 });
 
 feed_method!(uniffi_zenlerio_ffi_fn_method_postfeed_send_text(room: RustBuffer, body: RustBuffer) |s, f, c, me| {
@@ -124,10 +127,10 @@ feed_method!(uniffi_zenlerio_ffi_fn_method_postfeed_send_text(room: RustBuffer, 
 feed_method!(uniffi_zenlerio_ffi_fn_method_postfeed_send_image(room: RustBuffer, data: RustBuffer, caption: RustBuffer, _full: i8) |s, f, c, me| {
     let (room, data, caption) = (text(room), bytes(data), reader(caption).opt_string());
     feed_room(s, f, &me, &room)?;
-    let size = data.len() as u64;
+    let (size, name) = (data.len() as u64, image_name(&data));
     let server = s.server_of(c);
     let source = s.store_media(data, &server)?;
-    s.post(&room, &me, Content::Image { caption, source, name: "image".into(), size }, None, Vec::new())?;
+    s.post(&room, &me, Content::Image { caption, source, name, size }, None, Vec::new())?;
     Ok(Value::Void)
 });
 

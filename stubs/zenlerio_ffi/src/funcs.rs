@@ -58,6 +58,14 @@ pub fn area_radius(area: i32) -> Option<f64> {
     }
 }
 
+/// A place as a geo URI, with how far off it may be.
+pub fn geo_uri(lat: f64, lon: f64, accuracy: Option<f64>) -> String {
+    match accuracy {
+        Some(a) => format!("geo:{lat:.6},{lon:.6};u={a:.0}"),
+        None => format!("geo:{lat:.6},{lon:.6}"),
+    }
+}
+
 /// LiveLength tags: 15 minutes, an hour, eight hours.
 pub fn live_length_ms(length: i32) -> u64 {
     match length {
@@ -171,22 +179,30 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_func_should_send_live_location(last: Ru
     (distance_m((previous.0, previous.1), (geo.0, geo.1)) >= threshold || elapsed >= 60_000) as i8
 }
 
-/// The host of a link, and whether its label names another host than the one it opens.
+/// The host of a link, and whether to warn: its label names another host than the one it opens,
+/// or the address holds a user name, a numeric host, or lookalike (non-ASCII or punycode) letters.
 #[no_mangle]
 pub extern "C" fn uniffi_zenlerio_ffi_fn_func_check_link(label: RustBuffer, url: RustBuffer, _status: &mut RustCallStatus) -> RustBuffer {
     let (label, url) = (text(label), text(url).trim().to_string());
-    let host_in = |s: &str| -> Option<String> {
+    // The host after any user name, without its port, and whether a user name was there.
+    let host_in = |s: &str| -> Option<(String, bool)> {
         let rest = s.split_once("://").map(|(scheme, rest)| (scheme == "http" || scheme == "https").then_some(rest)).unwrap_or(Some(s))?;
-        let host = rest.split(['/', '?', '#', ':']).next()?.to_lowercase();
-        (host.contains('.') && !host.contains(char::is_whitespace) && !host.is_empty()).then_some(host)
+        let authority = rest.split(['/', '?', '#']).next()?;
+        let (user, authority) = authority.rsplit_once('@').map_or((false, authority), |(_, host)| (true, host));
+        let host = match authority.strip_prefix('[') {
+            Some(v6) => v6.split(']').next()?,
+            None => authority.split(':').next()?,
+        }.to_lowercase();
+        ((host.contains('.') || host.contains(':')) && !host.contains(char::is_whitespace)).then_some((host, user))
     };
     let checked = (|| {
         if !(url.starts_with("http://") || url.starts_with("https://")) {
             return None;
         }
-        let host = host_in(&url)?;
-        let label_host = host_in(label.trim());
-        let warn = match &label_host {
+        let (host, user) = host_in(&url)?;
+        let label_host = host_in(label.trim()).map(|(named, _)| named);
+        let unusual = user || host.parse::<std::net::IpAddr>().is_ok() || !host.is_ascii() || host.split('.').any(|l| l.starts_with("xn--"));
+        let warn = unusual || match &label_host {
             Some(named) => named != &host && !host.ends_with(&format!(".{named}")),
             None => false,
         };

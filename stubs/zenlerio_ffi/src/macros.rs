@@ -37,7 +37,7 @@ macro_rules! object_lifetime {
         }
         #[no_mangle]
         pub extern "C" fn $free(handle: u64, status: &mut $crate::ffi::RustCallStatus) {
-            $crate::ffi::call(status, || $crate::core::with(|s| { s.handles.remove(&handle); Ok(()) }))
+            $crate::ffi::call(status, || $crate::core::with(|s| { s.free_handle(handle); Ok(()) }))
         }
     };
 }

@@ -275,7 +275,7 @@ async_export!(uniffi_zenlerio_ffi_fn_func_verify_app_update(update: RustBuffer, 
     Ok(Value::bool(digest.eq_ignore_ascii_case(sha256.trim()) && size.map(|s| s == data.len() as u64).unwrap_or(true)))
 });
 
-fn sha256_of(data: &[u8]) -> [u8; 32] {
+pub fn sha256_of(data: &[u8]) -> [u8; 32] {
     const K: [u32; 64] = [
         0x428a2f98, 0x71374491, 0xb5c0fbcf, 0xe9b5dba5, 0x3956c25b, 0x59f111f1, 0x923f82a4, 0xab1c5ed5,
         0xd807aa98, 0x12835b01, 0x243185be, 0x550c7dc3, 0x72be5d74, 0x80deb1fe, 0x9bdc06a7, 0xc19bf174,

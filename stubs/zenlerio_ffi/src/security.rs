@@ -6,6 +6,23 @@ use crate::ffi::*;
 use crate::funcs;
 use crate::wire::{encode_vec, Writer};
 
+// -- secrets ---------------------------------------------------------------------------------------
+
+/// A password or PIN as it is kept: a fresh salt and the SHA-256 of the salt and the secret.
+pub fn hash_secret(secret: &str) -> String {
+    let salt = format!("{:016x}", now_ms().rotate_left(20) ^ next_id().wrapping_mul(0x9E3779B97F4A7C15));
+    salted(&salt, secret)
+}
+
+fn salted(salt: &str, secret: &str) -> String {
+    let digest: String = crate::news::sha256_of(format!("{salt}{secret}").as_bytes()).iter().map(|b| format!("{b:02x}")).collect();
+    format!("{salt}${digest}")
+}
+
+pub fn secret_matches(kept: &str, secret: &str) -> bool {
+    kept.split_once('$').map_or(false, |(salt, _)| salted(salt, secret) == kept)
+}
+
 // -- app lock ------------------------------------------------------------------------------------
 
 /// Wrong PINs in a row before unlocking is blocked for a while.
@@ -31,7 +48,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_enable_app_lock(pin: Ru
     if !funcs::pin_allowed(&pin) {
         return err(INVALID_PIN, "this PIN is too easy to guess");
     }
-    s.user_mut(&me)?.lock = AppLock { pin: Some(pin), biometrics: biometrics != 0, timeout, ..AppLock::default() };
+    s.user_mut(&me)?.lock = AppLock { pin: Some(hash_secret(&pin)), biometrics: biometrics != 0, timeout, ..AppLock::default() };
     Ok(Value::Void)
 });
 
@@ -62,7 +79,7 @@ fn check_pin(lock: &mut AppLock, pin: &str) -> Vec<u8> {
         let until = lock.blocked_until;
         return encode_vec(|w| { w.i32(3); w.u64(until); });
     }
-    if lock.pin.as_deref() == Some(pin) {
+    if lock.pin.as_deref().map_or(false, |kept| secret_matches(kept, pin)) {
         lock.failed = 0;
         lock.blocked_until = 0;
         return encode_vec(|w| w.i32(1));
@@ -141,7 +158,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_clear_status() |s, c, m
 });
 
 client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_own_status() |s, c, me| {
-    let status = s.user(&me)?.status.clone();
+    let status = s.user(&me)?.current_status();
     Ok(buf(|w| w.opt(status, |w, st| write_status(w, &st))))
 });
 
@@ -159,7 +176,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_presence(user: RustBuff
     let online = s.clients.values().any(|c| c.user.as_deref() == Some(user.as_str()) && c.sync == 2);
     let shares = person.prefs.presence;
     let status = if !shares { 4 } else if online { 1 } else { 3 };
-    let (last, note) = (shares.then_some(person.last_active), person.status.as_ref().map(|s| s.0.clone()));
+    let (last, note) = (shares.then_some(person.last_active), person.current_status().map(|s| s.0));
     Ok(buf(|w| { w.string(&user); w.i32(status); w.opt_u64(last); w.opt_string(note.as_deref()); }))
 });
 
@@ -227,13 +244,14 @@ fn set_verified(s: &mut State, user: &str, device: &str) -> Res<()> {
 
 fn check_password(s: &State, me: &str, password: &str) -> Res<()> {
     match &s.user(me)?.password {
-        Some(p) if p == password => Ok(()),
+        Some(kept) if secret_matches(kept, password) => Ok(()),
         _ => err(INVALID_CREDENTIALS, "the password is wrong"),
     }
 }
 
-fn check_passphrase(passphrase: &str) -> Res<()> {
-    if funcs::passphrase_strength(passphrase) <= 2 {
+/// A security phrase must be strong enough and not the account's password.
+fn check_passphrase(s: &State, me: &str, passphrase: &str) -> Res<()> {
+    if funcs::passphrase_strength(passphrase) <= 2 || check_password(s, me, passphrase).is_ok() {
         return err(WEAK_PASSPHRASE, "the security phrase is too weak");
     }
     Ok(())
@@ -255,7 +273,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_recover(key: RustBuffer
 
 /// Sets up recovery (a new identity) and returns its key; this device becomes verified.
 fn new_identity(s: &mut State, c: u64, me: &str, passphrase: &str, reset: bool) -> Res<Value> {
-    check_passphrase(passphrase)?;
+    check_passphrase(s, me, passphrase)?;
     let key = new_key(me);
     let device = s.clients[&c].device.clone();
     let user = s.user_mut(me)?;
@@ -290,7 +308,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_change_recovery_passphr
     if s.user(&me)?.recovery_key.is_none() {
         return err(OTHER, "recovery is not set up");
     }
-    check_passphrase(&passphrase)?;
+    check_passphrase(s, &me, &passphrase)?;
     let key = new_key(&me);
     s.user_mut(&me)?.recovery_key = Some(key.clone());
     s.recovery_phrases.insert(me.clone(), passphrase);
@@ -346,7 +364,7 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_change_password(current
     if new.chars().count() < 8 || new == current {
         return err(WEAK_PASSWORD, "the new password is too weak");
     }
-    s.user_mut(&me)?.password = Some(new);
+    s.user_mut(&me)?.password = Some(hash_secret(&new));
     if others != 0 {
         let device = s.clients[&c].device.clone();
         end_sessions(s, &me, |d| d.id == device)?;
@@ -590,9 +608,9 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_start_live_location(roo
     let length = crate::ffi::reader(length).i32();
     s.joined_room(&me, &room)?;
     let ends = now_ms() + funcs::live_length_ms(length);
-    s.live.retain(|l| !(l.user == me && l.room == room));
-    s.live.push(LiveShare { user: me.clone(), room: room.clone(), ends, location: None, updated: None });
-    s.post(&room, &me, Content::LiveLocation { live: true, geo_uri: None }, None, Vec::new())?;
+    end_share(s, &me, &room);
+    let event = s.post(&room, &me, Content::LiveLocation { live: true, geo_uri: None }, None, Vec::new())?;
+    s.live.push(LiveShare { user: me.clone(), room: room.clone(), ends, location: None, updated: None, event });
     Ok(Value::Void)
 });
 
@@ -606,18 +624,34 @@ client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_send_live_location(room
         return err(LIVE_LOCATION_ENDED, "live location in this room has ended");
     };
     let (lat, lon) = funcs::blur(lat, lon, area);
-    share.location = Some((lat, lon, funcs::area_radius(area).or(accuracy)));
+    let accuracy = funcs::area_radius(area).or(accuracy);
+    share.location = Some((lat, lon, accuracy));
     share.updated = Some(now);
+    let event = share.event.clone();
+    if let Some(Content::LiveLocation { geo_uri, .. }) = live_card(s, &room, &event) {
+        *geo_uri = Some(funcs::geo_uri(lat, lon, accuracy));
+    }
     Ok(Value::Void)
 });
 
-client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_stop_live_location(room: RustBuffer) |s, c, me| {
-    let room = text(room);
-    let before = s.live.len();
+/// The content of the event in the room that shows a live share.
+fn live_card<'a>(s: &'a mut State, room: &str, event: &str) -> Option<&'a mut Content> {
+    s.room_mut(room).ok()?.events.iter_mut().find(|e| e.id == event).map(|e| &mut e.content)
+}
+
+/// Ends the user's live share in the room, and the event that shows it.
+fn end_share(s: &mut State, me: &str, room: &str) {
+    let ended: Vec<String> = s.live.iter().filter(|l| l.user == me && l.room == room).map(|l| l.event.clone()).collect();
     s.live.retain(|l| !(l.user == me && l.room == room));
-    if s.live.len() != before {
-        s.post(&room, &me, Content::LiveLocation { live: false, geo_uri: None }, None, Vec::new())?;
+    for event in ended {
+        if let Some(Content::LiveLocation { live, .. }) = live_card(s, room, &event) {
+            *live = false;
+        }
     }
+}
+
+client_method!(uniffi_zenlerio_ffi_fn_method_pockyclient_stop_live_location(room: RustBuffer) |s, c, me| {
+    end_share(s, &me, &text(room));
     Ok(Value::Void)
 });
 
