@@ -303,7 +303,9 @@ public sealed partial class ChatsPage : Page
             if (row is not null)
             {
                 pendingOpen = null!;
-                RoomList.SelectedItem = row;
+                // An already selected row raises no SelectionChanged, so it is opened directly.
+                if (RoomList.SelectedItem == row) _ = OpenRow(row);
+                else RoomList.SelectedItem = row;
             }
         }
 
@@ -558,10 +560,10 @@ public sealed partial class ChatsPage : Page
     internal void Open(string roomId)
     {
         // Set before rebuilding so the next Rebuild selects the room once it is listed. Clearing
-        // the search makes sure no filter hides it.
+        // the search and the filter chip makes sure neither hides it.
         pendingOpen = roomId;
         Search.Text = "";
-        Rebuild();
+        SetFilter(Filter.All);
     }
 
     async Task StartChat()

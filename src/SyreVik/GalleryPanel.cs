@@ -50,6 +50,9 @@ public sealed partial class GalleryPanel : UserControl
     client = owner;
     Busy.Visibility = Visibility.Visible;
     EmptyText.Visibility = Visibility.Collapsed;
+    // The panel is shown by now, so the grid's template, and the scroller in it, can be built.
+    Tiles.ApplyTemplate();
+    OnTilesLoaded(Tiles, new RoutedEventArgs());
     try
     {
       RoomTimeline opened = await owner.RoomMedia(roomId);
@@ -98,10 +101,9 @@ public sealed partial class GalleryPanel : UserControl
 
   void OnTilesLoaded(object sender, RoutedEventArgs e)
   {
-    // The grid's scroller is built only once the grid has appeared in the visual tree.
-    scroller ??= Descendant(Tiles);
-    // Loaded can fire again after the control is re-added to the tree; each firing adds another
-    // ViewChanged subscription to the same scroller.
+    // The grid's scroller is built only once the grid is shown; it is subscribed to once.
+    if (scroller != null) return;
+    scroller = Descendant(Tiles);
     if (scroller != null) scroller.ViewChanged += OnViewChanged;
   }
 

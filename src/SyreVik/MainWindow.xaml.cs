@@ -79,11 +79,13 @@ public sealed partial class MainWindow : Window
     private void UpdateLock()
     {
         bool locked = model.Lock.Locked;
+        bool engaging = locked && Screen.Visibility != Visibility.Visible;
         Host.Visibility = locked ? Visibility.Collapsed : Visibility.Visible;
         Screen.Visibility = locked ? Visibility.Visible : Visibility.Collapsed;
         UpdateGuide();
-        // Open dialogs are hidden before the lock screen shows, so none remain above it.
-        if (locked)
+        // Open dialogs are hidden before the lock screen shows, so none remain above it. Only when
+        // the lock engages: while it stays locked, the screen keeps what it says (a wrong PIN).
+        if (engaging)
         {
             Dialogs.HideAll(Root.XamlRoot);
             Screen.Show();

@@ -176,6 +176,9 @@ public sealed partial class RoomView : UserControl
         model.Presence.Changed += ShowTyping;
         ShowTyping();
         Busy.Visibility = Visibility.Visible;
+        // The view is shown by now, so the list's template, and the scroller in it, can be built.
+        Rows.ApplyTemplate();
+        OnRowsLoaded(Rows, new RoutedEventArgs());
         try
         {
             if (target.AvatarUrl is { } url) _ = SetHeaderPicture(owner, url, mine);
@@ -526,6 +529,9 @@ public sealed partial class RoomView : UserControl
     async void OnInfo(object sender, RoutedEventArgs e)
     {
         if (client is not { } c || room is not { } r) return;
+        // The room as the list has it now: muting, favouriting and renaming change it.
+        room = r = allRooms().FirstOrDefault(x => x.Id == r.Id) ?? r;
+        HeaderName.Text = r.Name;
         InfoPanel.Visibility = Visibility.Visible;
         await InfoPanel.Open(c, r);
     }

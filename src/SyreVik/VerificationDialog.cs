@@ -102,9 +102,13 @@ internal static class VerificationDialog
             var deferral = args.GetDeferral();
             busy = true;
             dialog.IsPrimaryButtonEnabled = false;
+            string? problem = null;
             try { await action(); }
-            catch (ZenlerioException error) { text.Text = AppModel.ErrorText(error); }
+            catch (ZenlerioException error) { problem = AppModel.ErrorText(error); }
             busy = false;
+            // The step now (which may have come while busy) decides the buttons again.
+            Render(step);
+            if (problem is not null) text.Text = problem;
             deferral.Complete();
         }
 
