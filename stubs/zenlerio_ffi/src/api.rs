@@ -99,13 +99,8 @@ fn write_account(w: &mut Writer, s: &State, session: &str, u: &User) {
     w.opt(u.avatar.as_ref().and_then(|a| s.media.get(a).map(|m| (a, m))), |w, (a, m)| { w.string(a); w.bytes(m); });
     w.opt_string(u.password.as_deref());
     write_prefs(w, &u.prefs);
-    let l = &u.lock;
-    w.opt_string(l.pin.as_deref());
-    w.bool(l.biometrics);
-    w.u32(l.timeout);
-    w.bool(l.wipe);
-    w.u32(l.failed);
-    w.u64(l.blocked_until);
+    w.opt_string(u.lock.pin.as_deref());
+    crate::security::write_lock(w, &u.lock);
 }
 
 /// Writes each signed-in client's account to its store when it changed, so a session survives a
@@ -148,7 +143,9 @@ async_export!(uniffi_zenlerio_ffi_fn_func_restore_client(session: RustBuffer, da
             }
             account.password = r.opt_string();
             account.prefs = read_prefs(&mut r);
-            account.lock = AppLock { pin: r.opt_string(), biometrics: r.bool(), timeout: r.u32(), wipe: r.bool(), failed: r.u32(), blocked_until: r.u64() };
+            let pin = r.opt_string();
+            r.bool(); // whether the lock is on, which the PIN's hash already tells
+            account.lock = AppLock { pin, biometrics: r.bool(), timeout: r.u32(), blocked_until: r.u64(), wipe: r.bool(), failed: r.u32() };
             account.devices.push(Device { id: device.to_string(), name: None, token: token.to_string(), last_seen: now_ms(), verified: false });
             s.users.insert(user.to_string(), account);
         }

@@ -394,6 +394,7 @@ pub fn with<T>(f: impl FnOnce(&mut State) -> Res<T>) -> Res<T> {
         let mut outbox = OUTBOX.lock().unwrap_or_else(|e| e.into_inner());
         outbox.0.extend(calls.into_iter().map(|(listener, args)| (listener, Some(args))));
         outbox.0.extend(std::mem::take(&mut state.released).into_iter().map(|listener| (listener, None)));
+        // A thread already delivering takes these too, in their turn.
         if std::mem::replace(&mut outbox.1, true) {
             return result;
         }

@@ -101,7 +101,6 @@ pub extern "C" fn uniffi_zenlerio_ffi_fn_method_postfeed_observe(ptr: u64, liste
     }))
 }
 
-
 #[no_mangle]
 pub extern "C" fn uniffi_zenlerio_ffi_fn_method_postfeed_is_empty(ptr: u64, status: &mut RustCallStatus) -> i8 {
     call(status, || with(|s| {

@@ -29,7 +29,7 @@ pub fn secret_matches(kept: &str, secret: &str) -> bool {
 const TRIES_BEFORE_BLOCK: u32 = 5;
 const BLOCK_MS: u64 = 30_000;
 
-fn write_lock(w: &mut Writer, lock: &AppLock) {
+pub fn write_lock(w: &mut Writer, lock: &AppLock) {
     w.bool(lock.pin.is_some());
     w.bool(lock.biometrics);
     w.u32(lock.timeout);
