@@ -32,6 +32,7 @@ internal sealed class AppLockController
     {
         client = owner;
         await Refresh();
+        if (lockNow && Settings == null) await Refresh();
         if (lockNow && Enabled)
         {
             Locked = true;
