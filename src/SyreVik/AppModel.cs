@@ -185,6 +185,7 @@ internal sealed class AppModel
         Presence.Detach();
         Lock.Detach();
         Prefs = null;
+        Client?.Dispose();
         Client = null;
         Move(AppState.SignedOut);
     }
