@@ -57,8 +57,9 @@ internal static class Avatars
             Cache[source] = image;
             return image;
         }
-        catch (ZenlerioException)
+        catch (Exception error) when (error is ZenlerioException or System.Runtime.InteropServices.COMException)
         {
+            // A COMException means the engine returned bytes that the image decoder could not read.
             Failed[source] = DateTime.UtcNow;
             return null;
         }
