@@ -29,7 +29,7 @@ public sealed partial class ChatsPage : Page
     DispatcherQueueTimer? rebuildTimer;
     Right right;
     Filter filter;
-    bool loaded;
+    bool loaded, restoring;
     ImageSource? ownPicture;
     readonly ObservableCollection<StripItem> strip = new();
     readonly Dictionary<string, StripItem> stripKnown = new();
@@ -277,12 +277,17 @@ public sealed partial class ChatsPage : Page
             foreach (var row in next) visible.Add(row);
         }
 
-        // Clear drops the selection, so it is restored here. This fires OnSelected, and OpenRow
-        // sees the same openId and does not reload the room.
+        // Clear drops the selection, so it is restored here. OnSelected ignores this restore, so
+        // the current screen and the open room stay as they are.
         if (selected is not null)
         {
             var back = next.FirstOrDefault(r => r.Id == selected);
-            if (back is not null) RoomList.SelectedItem = back;
+            if (back is not null)
+            {
+                restoring = true;
+                RoomList.SelectedItem = back;
+                restoring = false;
+            }
         }
         // A room from a notification is taken only once it is in the visible list. Until then it
         // stays in the notifier for a later rebuild.
@@ -454,6 +459,7 @@ public sealed partial class ChatsPage : Page
 
     async void OnSelected(object sender, SelectionChangedEventArgs e)
     {
+        if (restoring) return;
         if (RoomList.SelectedItem is RoomRow row) await OpenRow(row);
     }
 
