@@ -157,6 +157,7 @@ internal sealed class LiveLocationController
         // A snapshot is iterated because awaits inside let Stop or Start change the shares.
         foreach (var (roomId, share) in shares.ToList())
         {
+            if (client == null) return;
             if (share.EndsMs <= Now()) continue;
             sent.TryGetValue(roomId, out var previous);
             if (!ZenlerioFfiMethods.ShouldSendLiveLocation(previous, fix, share.Area, (uint)shares.Count)) continue;
