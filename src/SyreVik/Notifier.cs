@@ -215,7 +215,7 @@ internal sealed class Notifier
     private static async Task Reply(string roomId, string text)
     {
         // No client: the session died (logged out, server gone). Protocol
-        // exceptions are the same.
+        // exceptions are reported in a toast below.
         var client = App.Model.Client;
         // Checked again at send time, since the session or lock may have changed since the toast
         // was shown.
@@ -231,7 +231,13 @@ internal sealed class Notifier
         }
         catch (ZenlerioException)
         {
-            // The click already happened; there is nothing left to show.
+            // The reply did not go out: say so, and keep the typed text visible.
+            AppNotificationManager.Default.Show(new AppNotificationBuilder()
+                .AddArgument("room", roomId)
+                .SetGroup(roomId)
+                .AddText(Loc.T("Zpráva nebyla odeslána", "Message not sent"))
+                .AddText(text)
+                .BuildNotification());
         }
     }
 }
