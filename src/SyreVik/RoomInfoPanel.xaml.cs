@@ -88,6 +88,10 @@ public sealed partial class RoomInfoPanel : UserControl
 		{
 			notice = AppModel.ErrorText(exception);
 		}
+		catch (IOException)
+		{
+			notice = Loc.T("Soubor se nepodařilo přečíst.", "The file could not be read.");
+		}
 		if (reload) await Load();
 		Rebuild();
 	}
