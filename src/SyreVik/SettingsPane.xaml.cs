@@ -629,12 +629,15 @@ public sealed partial class SettingsPane : UserControl
         var combo = new ComboBox { MinWidth = 200 };
         foreach (var option in options) combo.Items.Add(option);
         combo.SelectedIndex = selected;
+        var current = selected;
         combo.SelectionChanged += async (_, _) =>
         {
-            // Index -1 during clearing and a reselect of the value this row was built with are
-            // ignored. Since every change rebuilds the pane, that value is the current one.
-            if (combo.SelectedIndex < 0 || combo.SelectedIndex == selected) return;
-            try { await change(combo.SelectedIndex); }
+            // Index -1 during clearing and a reselect of the value this row currently holds are
+            // ignored. That value follows each change, since not every change rebuilds the pane.
+            var index = combo.SelectedIndex;
+            if (index < 0 || index == current) return;
+            current = index;
+            try { await change(index); }
             catch (ZenlerioException e) { notice = AppModel.ErrorText(e); Rebuild(); }
         };
         Row(title, "", null, null, combo);
