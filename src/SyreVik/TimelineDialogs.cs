@@ -67,6 +67,7 @@ internal static class TimelineDialogs
         // The publish button stays off until RefreshChips finds either non-blank text or at least
         // one photo.
         dialog.IsPrimaryButtonEnabled = false;
+        var sending = false;
 
         void RefreshChips()
         {
@@ -95,6 +96,7 @@ internal static class TimelineDialogs
                 ToolTipService.SetToolTip(remove, Loc.T("Odebrat fotku", "Remove photo"));
                 remove.Click += (_, _) =>
                 {
+                    if (sending) return;
                     photos.Remove(photo);
                     RefreshChips();
                 };
@@ -103,10 +105,10 @@ internal static class TimelineDialogs
                 chips.Children.Add(row);
             }
             // At six photos the add button turns off. Removing a photo turns it back on.
-            add.IsEnabled = photos.Count < PhotoLimit;
+            add.IsEnabled = !sending && photos.Count < PhotoLimit;
             // Whitespace-only text does not count, so a post needs real text or a photo.
-            dialog.IsPrimaryButtonEnabled =
-                text.Text.Trim().Length > 0 || photos.Count > 0;
+            dialog.IsPrimaryButtonEnabled = !sending &&
+                (text.Text.Trim().Length > 0 || photos.Count > 0);
         }
 
         // Typing rebuilds the chips only so that the publish button state is re-checked on every
@@ -127,6 +129,7 @@ internal static class TimelineDialogs
             // The deferral keeps the dialog open while the async publish runs. Setting args.Cancel
             // later keeps it open when the publish fails.
             var deferral = args.GetDeferral();
+            sending = true;
             // Both buttons are turned off during the send so that a second publish or a new photo
             // cannot start meanwhile.
             dialog.IsPrimaryButtonEnabled = false;
@@ -147,6 +150,7 @@ internal static class TimelineDialogs
             if (!sent)
             {
                 args.Cancel = true;
+                sending = false;
                 // After a failure this turns the buttons back on using the current text and photo
                 // count.
                 RefreshChips();
@@ -240,7 +244,7 @@ internal static class TimelineDialogs
         }
 
         send.Click += async (_, _) => await Send();
-        input.KeyDown += async (_, e) =>
+        input.PreviewKeyDown += async (_, e) =>
         {
             // Enter sends. Shift+Enter falls through to AcceptsReturn and inserts a new line.
             if (e.Key == VirtualKey.Enter && !Held(VirtualKey.Shift))
