@@ -213,6 +213,12 @@ internal sealed class VoiceView : Grid
                 return;
             }
 
+            // The tile may have been unloaded while the download ran; no player is made for it then.
+            if (!IsLoaded)
+            {
+                return;
+            }
+
             var created = new MediaPlayer { Source = MediaSource.CreateFromUri(new Uri(uri)) };
             // MediaPlayer raises these on a background thread; the UI work is queued onto the
             // tile's dispatcher.
