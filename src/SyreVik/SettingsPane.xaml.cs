@@ -591,6 +591,7 @@ public sealed partial class SettingsPane : UserControl
     {
         try { await action(); }
         catch (ZenlerioException e) { notice = AppModel.ErrorText(e); }
+        catch (IOException) { notice = Loc.T("Soubor se nepodařilo přečíst.", "The file could not be read."); }
         if (rebuild) Rebuild();
     }
 
