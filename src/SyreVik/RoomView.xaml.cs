@@ -407,19 +407,28 @@ public sealed partial class RoomView : UserControl
 
     // -- attachments ----------------------------------------------------------------------
 
-    /// <summary>The file's bytes, or null after telling the user it is over the server's limit.</summary>
+    /// <summary>The file's bytes, or null after telling the user it is over the server's limit or unreadable.</summary>
     async Task<byte[]?> Read(StorageFile file)
     {
         if (client is not { } c) return null;
         maxUpload ??= await c.MaxUploadSize();
-        var size = (await file.GetBasicPropertiesAsync()).Size;
-        if (maxUpload is { } limit && limit > 0 && size > limit)
+        try
         {
-            ShowNotice(Loc.T($"{file.Name} je moc velký, limit je {Format.Size(limit)}.",
-                $"{file.Name} is too large; the limit is {Format.Size(limit)}."));
+            var size = (await file.GetBasicPropertiesAsync()).Size;
+            if (maxUpload is { } limit && limit > 0 && size > limit)
+            {
+                ShowNotice(Loc.T($"{file.Name} je moc velký, limit je {Format.Size(limit)}.",
+                    $"{file.Name} is too large; the limit is {Format.Size(limit)}."));
+                return null;
+            }
+            return await File.ReadAllBytesAsync(file.Path);
+        }
+        catch (IOException)
+        {
+            // A file that is locked or was removed after it was picked.
+            ShowNotice(Loc.T("Soubor se nepodařilo přečíst.", "The file could not be read."));
             return null;
         }
-        return await File.ReadAllBytesAsync(file.Path);
     }
 
     async void OnAttachImage(object sender, RoutedEventArgs e)
