@@ -126,13 +126,14 @@ public sealed partial class GalleryPanel : UserControl
     // Fetches only within 300 pixels of the bottom, where the oldest loaded media sits since the
     // grid runs newest first.
     if (scroller.VerticalOffset < scroller.ScrollableHeight - 300) return;
-    // The timeline is captured so a Close during the await does not redirect the request.
+    // The timeline is captured so a Close during the await does not redirect the request, and the
+    // result of a timeline that has since been replaced leaves the new one's state alone.
     RoomTimeline encountered = timeline;
     // Guards against overlapping fetches, since ViewChanged fires many times during one scroll.
     paginating = true;
-    try { reachedStart = await encountered.PaginateBackwards(); }
+    try { bool done = await encountered.PaginateBackwards(); if (timeline == encountered) reachedStart = done; }
     catch (ZenlerioException) { }
-    paginating = false;
+    if (timeline == encountered) paginating = false;
   }
 
   async void OnItemClick(object sender, ItemClickEventArgs e)

@@ -58,6 +58,7 @@ internal sealed class TimelineFeed
             Failed = false;
             feed = next;
             reachedStart = false;
+            loadingOlder = false;
             // Subscribing before the first LoadOlder means posts delivered by that page reach the
             // listener instead of being missed.
             handle = next.Observe(new Listener(this, mine));   // wire-up before the first page
@@ -75,10 +76,11 @@ internal sealed class TimelineFeed
         // reached.
         if (s is null || loadingOlder || reachedStart) { return; }
         loadingOlder = true;
-        // Failures are swallowed so the flag is still cleared and a later call can retry.
-        try { reachedStart = await s.LoadOlder(); }
+        // Failures are swallowed so the flag is still cleared and a later call can retry; a load
+        // whose feed has since been replaced leaves the new feed's state alone.
+        try { var start = await s.LoadOlder(); if (feed == s) { reachedStart = start; } }
         catch (ZenlerioException) { }
-        loadingOlder = false;
+        if (feed == s) { loadingOlder = false; }
     }
 
     public async Task React(FeedItem post, string key)
